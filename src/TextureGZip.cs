@@ -1,0 +1,257 @@
+using System.Collections.Generic;
+using System.Threading;
+using UnityEngine;
+using Utility;
+
+/// <summary>
+/// Shrinks pixel buffers on a worker thread to half and one-fifth size, then hands the results to
+/// callbacks from RenderUpdate.
+/// </summary>
+public class TextureGZip : SingletonMonoBehaviour<TextureGZip>
+{
+    public struct TextureGZipBuffer {
+
+        public Color[] colorBuffer;
+        public int w;
+        public int h;
+        public System.Action<TextureGZipCallBack> caLLBack;
+
+
+    }
+    public struct TextureGZipCallBack
+    {
+
+
+        public Color[] t2d1Color;
+        public Color[] t2d2Color;
+        public  int t2d1W;
+        public  int t2d1H;
+        public  int t2d2W;
+        public  int t2d2H;
+        public System.Action<TextureGZipCallBack> caLLBack;
+    }
+
+    /// <summary>
+    /// Both lists are shared with the worker thread and are only touched while locked on the list
+    /// itself.
+    /// </summary>
+    public List<TextureGZipBuffer> gzipBuffer = new List<TextureGZipBuffer>();
+    public List<TextureGZipCallBack> unityGzipCallBack = new List<TextureGZipCallBack>();
+
+    public Thread thre;
+    bool isUpdate = false;
+
+    public void Close() {
+        isUpdate = false;
+        gzipBuffer.Clear();
+        unityGzipCallBack.Clear();
+        thre = null;
+
+    }
+
+    /// <summary>
+    /// The thread starts on the first AddGZIPTexture2D call and exits after its current pass once
+    /// Close clears isUpdate.
+    /// </summary>
+    void InitTh() {
+        isUpdate = true;
+        thre = new Thread(ThreadUpdate);
+        thre.Start();
+
+    }
+
+    protected override void OnDestruct()
+    {
+        Close();
+    }
+
+    protected override void RenderUpdate()
+    {
+        UnityUpdate();
+    }
+
+
+    void UnityUpdate() {
+
+        lock (unityGzipCallBack)
+        {
+            // Callbacks run here while the lock is held, not on the worker thread.
+            for (int i = 0; i < unityGzipCallBack.Count; i++)
+            {
+                Debug.Log("UnityUpdate  ");
+                unityGzipCallBack[i].caLLBack(unityGzipCallBack[i]);
+                
+            }
+
+            unityGzipCallBack.Clear();
+        }
+
+    }
+
+    public void AddGZIPTexture2D(Color[] colorBuff,int w, int h, System.Action<TextureGZipCallBack> callBack) {
+
+
+        if (isUpdate == false)
+        {
+
+            Debug.Log("AddGZIPTexture2D");
+            InitTh();
+        }
+
+        TextureGZipBuffer gZip = new TextureGZipBuffer();
+        gZip.colorBuffer = colorBuff;
+        gZip.w = w;
+        gZip.h = h;
+        gZip.caLLBack = callBack;
+
+
+        lock (gzipBuffer)
+        {
+            gzipBuffer.Add(gZip);
+        }
+
+
+
+    }
+
+
+    void  ThreadUpdate()
+    {
+        while (isUpdate)
+        {
+            try
+            {
+
+                TextureGZipBuffer[] buffers=null;
+
+                // Takes a snapshot and clears it under the lock, so the lock is not held while
+                // resampling.
+                lock (gzipBuffer)
+                {
+                    buffers = gzipBuffer.ToArray();
+                    gzipBuffer.Clear();
+                }
+
+                for (int i = 0; i < buffers.Length; i++)
+                {
+                    Debug.Log("kaishi shengcheng");
+
+                    TextureGZipCallBack gZip = new TextureGZipCallBack();
+
+                    TextureGZipBuffer g = buffers[i];
+
+                    // Sizes truncate, e.g. 1024x768 gives 512x384 and 204x153.
+                    gZip.t2d1W = (int)(g.w * 0.5f);
+                    gZip.t2d1H = (int)(g.h * 0.5F);
+                    gZip.t2d1Color = TailorTexture2D(g.colorBuffer, g.w, g.h, gZip.t2d1W, gZip.t2d1H);
+                    
+                    gZip.t2d2W = (int)(g.w * 0.2f);
+                    gZip.t2d2H = (int)(g.h * 0.2f);
+                    gZip.t2d2Color = TailorTexture2D(g.colorBuffer, g.w, g.h, gZip.t2d2W, gZip.t2d2H);
+
+                    gZip.caLLBack = g.caLLBack;
+                    lock (unityGzipCallBack)
+                    {
+                    Debug.Log("jieshu shengcheng");
+                        unityGzipCallBack.Add(gZip);
+                    }
+
+
+                }
+
+
+
+
+
+            }
+            catch (System.Exception e)
+            {
+                // A failure is logged and the thread keeps running, but the rest of that snapshot
+                // is lost because the queue was already cleared.
+                Debug.LogError(e);
+            }
+
+            // Sleeps 10 ms between passes so an empty queue does not spin.
+            Thread.Sleep(10);   
+
+        }
+
+    }
+
+
+
+    /// <summary>
+    /// Maps each source pixel (row-major, index y*width+x) to the scaled target pixel and blends
+    /// pixels that land on the same target. Returns null on any exception.
+    /// </summary>
+    public Color[] TailorTexture2D(Color[] t2dcolor, int yw, int yh, int w, int h)
+    {
+
+        try
+        {
+           
+            Color[] tColor = new Color[w * h];
+
+            for (int i = 0; i < tColor.Length; i++)
+            {
+                tColor[i] = new Color(0F, 0F, 0F, 0F);
+            }
+
+
+            float ruw = w * 1f / yw;
+            float ruh = h * 1f / yh;
+
+            for (int y = 0; y < yh; y++)
+            {
+
+                for (int x = 0; x < yw; x++)
+                {
+                    int t2dindex = y * yw + x;
+
+                    Color resSize = t2dcolor[t2dindex];
+
+                    // Scaling down truncates, e.g. at ratio 0.5 source x 0 and 1 both map to
+                    // target 0.
+                    int tTIndexY = (int)(y * ruh);
+                    int tTIndexX = (int)(x * ruw);
+
+
+
+
+                    int tTindex = tTIndexY * w + (tTIndexX);
+
+                    Color lastColor = tColor[tTindex];
+
+                    // Alpha 0 marks an empty slot: the first pixel is copied and later ones are
+                    // averaged pairwise, so a, b, c become ((a+b)/2+c)/2.
+                    if (lastColor.a == 0)
+                    {
+                        lastColor += resSize;
+                    }
+                    else
+                    {
+                        lastColor = (lastColor + resSize) / 2;
+
+                    }
+
+      
+                    tColor[tTindex] = lastColor;
+                }
+
+
+            }
+
+            return tColor;
+
+        }
+        catch (System.Exception e)
+        {
+            Debug.LogError(e);
+        }
+        return null;
+
+
+    }
+
+
+}
