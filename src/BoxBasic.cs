@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Utility;
-using ResTable;
 
 public class BoxBasic : MonoBehaviourPoolBasic
 {

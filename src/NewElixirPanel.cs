@@ -58,5 +58,7 @@ public class NewElixirPanel : SingletonMonoBehaviour<NewElixirPanel>
     /// <param name="select"></param>
     public void SelectElixir(ElixirUIObj select)
     {
+        select.InitUIObj(elixir);
+        QuitBtn_Click();
     }
 }

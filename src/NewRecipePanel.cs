@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameEvent;
 
 /// <summary>
 /// 新配方法则界面

@@ -8,6 +8,7 @@ using Utility;
 /// registers in the static map under its id.
 /// </summary>
 public class RandomMoveControler : MonoBehaviour {
+	public enum MoveType { GetTreasure, ElixirGet }
 
 
 	public int id;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Excel2Json;
-using ExcelToMethod;
 using Utility;
 
 public class StartPanel : SingletonMonoBehaviour<StartPanel>

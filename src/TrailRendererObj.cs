@@ -39,7 +39,7 @@ public class TrailRendererObj : MonoBehaviourPoolBasic
         // types and points must be parallel lists, and startCrossStep must be a valid index into
         // both.
         SetColor((int)types[startCrossStep]);
-        this.MyTransform.localPosition = GetLocalPoint(points[startCrossStep]);
+        this.myTran.localPosition = GetLocalPoint(points[startCrossStep]);
         // The trail is cleared after the jump, so no streak is drawn from where the pooled object
         // was last.
         tr.Clear();
@@ -61,7 +61,7 @@ public class TrailRendererObj : MonoBehaviourPoolBasic
             while (true)
             {
                 time += Time.deltaTime;
-                this.MyTransform.localPosition = (end - start) * (time / moveTime) + start;
+                this.myTran.localPosition = (end - start) * (time / moveTime) + start;
                 if (time >= moveTime)
                     break;
                 yield return 0;

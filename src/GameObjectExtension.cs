@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// GetOrAddComponent: the object's component of that type, added when it has none.
+/// </summary>
+public static class GameObjectExtension
+{
+    public static T GetOrAddComponent<T>(this GameObject go) where T : Component
+    {
+        T component = go.GetComponent<T>();
+        return component != null ? component : go.AddComponent<T>();
+    }
+
+    public static T GetOrAddComponent<T>(this Component component) where T : Component
+    {
+        return component.gameObject.GetOrAddComponent<T>();
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Excel2Json
+{
+    [Serializable]
+    public class GirlsNameConfig
+    {
+        public int ID;
+        public string ChineseName;
+    }
+}

@@ -1,0 +1,6 @@
+// 配方产物类型
+public enum ItemType
+{
+    ELIXIR,
+    EQUIPMENT,
+}

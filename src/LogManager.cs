@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace Utility
+{
+    public class LogManager : Singleton<LogManager>
+    {
+        public void LogError(string message)
+        {
+            Debug.LogError(message);
+        }
+    }
+}

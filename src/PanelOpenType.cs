@@ -1,0 +1,7 @@
+namespace Utility
+{
+    public enum PanelOpenType
+    {
+        PopUp
+    }
+}

@@ -1,0 +1,17 @@
+namespace Utility
+{
+    /// <summary>
+    /// A plain class with one shared instance, made on first use. Setting Instance to null makes
+    /// the next use start a fresh one.
+    /// </summary>
+    public class Singleton<T> where T : class, new()
+    {
+        private static T instance;
+
+        public static T Instance
+        {
+            get { return instance ?? (instance = new T()); }
+            set { instance = value; }
+        }
+    }
+}

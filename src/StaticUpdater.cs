@@ -1,0 +1,82 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Utility
+{
+    /// <summary>
+    /// Runs the registered callbacks every frame and hosts coroutines, through one hidden
+    /// GameObject that is made again on the next use if it was destroyed.
+    /// </summary>
+    public class StaticUpdater : Singleton<StaticUpdater>
+    {
+        public class Runner : MonoBehaviour
+        {
+            public StaticUpdater owner;
+
+            void Update()
+            {
+                owner.RunCallBacks();
+            }
+        }
+
+        private List<Action> callBacks = new List<Action>();
+        private Runner runner;
+
+        private Runner Host()
+        {
+            if (runner == null)
+            {
+                runner = new GameObject("StaticUpdater").AddComponent<Runner>();
+                runner.owner = this;
+            }
+            return runner;
+        }
+
+        public void AddRenderUpdateCallBack(Action callBack)
+        {
+            Host();
+            callBacks.Add(callBack);
+        }
+
+        public void RemoveRenderUpdateCallBack(Action callBack)
+        {
+            callBacks.Remove(callBack);
+        }
+
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            return Host().StartCoroutine(routine);
+        }
+
+        /// <summary>
+        /// Works on a copy, so callbacks may add or remove callbacks; one removed meanwhile is
+        /// skipped, and one whose component was destroyed is dropped.
+        /// </summary>
+        private void RunCallBacks()
+        {
+            foreach (Action callBack in callBacks.ToArray())
+            {
+                if (!callBacks.Contains(callBack))
+                {
+                    continue;
+                }
+                UnityEngine.Object target = callBack.Target as UnityEngine.Object;
+                if (callBack.Target is UnityEngine.Object && target == null)
+                {
+                    callBacks.Remove(callBack);
+                    continue;
+                }
+                try
+                {
+                    callBack();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogError(e);
+                }
+            }
+        }
+    }
+}

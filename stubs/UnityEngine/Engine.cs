@@ -1,0 +1,242 @@
+// Stands in for Unity's player loop (the host's Engine class), Time, Input, GUILayout, Application and Debug.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public static class Engine
+    {
+        internal class Pending { public MonoBehaviour owner; public string name; public float at; }
+        internal static readonly List<GameObject> objects = new List<GameObject>();
+        internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
+        internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
+        internal static readonly List<Pending> invokes = new List<Pending>();
+        internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), pendingKeys = new HashSet<KeyCode>();
+        internal static readonly HashSet<string> buttons = new HashSet<string>(), pendingButtons = new HashSet<string>();
+        internal static bool inGUI;
+        static readonly Dictionary<(Type, string, Type), MethodInfo> methods = new Dictionary<(Type, string, Type), MethodInfo>();
+
+        // Live root objects in creation order.
+        public static IEnumerable<GameObject> Roots => objects.Where(o => o.transform.parent == null).ToArray();
+        public static void PressKey(KeyCode key) => pendingKeys.Add(key);
+        public static void PressButton(string text) => pendingButtons.Add(text);
+
+        public static void Frame(float deltaTime)
+        {
+            Time.deltaTime = deltaTime;
+            Time.time += deltaTime;
+            Time.unscaledTime += deltaTime;
+            Time.frameCount++;
+            keys.UnionWith(pendingKeys);
+            pendingKeys.Clear();
+            buttons.UnionWith(pendingButtons);
+            pendingButtons.Clear();
+            MonoBehaviour[] all = behaviours.ToArray();
+            foreach (MonoBehaviour mb in all)
+            {
+                if (!mb.m_Live || mb.m_Started) continue;
+                mb.m_Started = true;
+                Call(mb, "Start");
+            }
+            foreach (MonoBehaviour mb in all) if (mb.m_Live && mb.m_Started) Call(mb, "Update");
+            foreach (Pending p in invokes.ToArray())
+            {
+                if (p.at > Time.time) continue;
+                invokes.Remove(p);
+                if (p.owner) Call(p.owner, p.name);
+            }
+            foreach (Coroutine c in coroutines.ToArray())
+            {
+                if (c.frame == Time.frameCount) continue;
+                c.frame = Time.frameCount;
+                c.Step();
+            }
+            coroutines.RemoveAll(c => c.done);
+            foreach (MonoBehaviour mb in behaviours.ToArray()) if (mb.m_Live && mb.m_Started) Call(mb, "LateUpdate");
+            inGUI = true;
+            foreach (MonoBehaviour mb in behaviours.ToArray()) if (mb.m_Live) Call(mb, "OnGUI");
+            inGUI = false;
+            keys.Clear();
+            buttons.Clear();
+        }
+
+        // Destroys every object and forgets time, input, invokes, coroutines, the scene and the PlayerPrefs cache.
+        public static void Reset()
+        {
+            foreach (GameObject go in Roots) Object.Destroy(go);
+            objects.Clear();
+            behaviours.Clear();
+            coroutines.Clear();
+            invokes.Clear();
+            keys.Clear(); pendingKeys.Clear(); buttons.Clear(); pendingButtons.Clear();
+            Time.deltaTime = Time.time = Time.unscaledTime = 0;
+            Time.frameCount = 0;
+            PlayerPrefs.Forget();
+            Application.quitRequested = false;
+            SceneManagement.SceneManager.active = "";
+        }
+
+        // Unity's activation rules for one behaviour: Awake on first activation, OnEnable/OnDisable on changes.
+        internal static void Sync(MonoBehaviour mb)
+        {
+            if (mb.destroyed) return;
+            GameObject go = mb.gameObject;
+            if (go.activeInHierarchy && !mb.m_Awoken)
+            {
+                mb.m_Awoken = true;
+                Call(mb, "Awake");
+            }
+            bool want = mb.enabled && go.activeInHierarchy && !mb.destroyed;
+            if (want != mb.m_Live)
+            {
+                mb.m_Live = want;
+                Call(mb, want ? "OnEnable" : "OnDisable");
+            }
+            if (!go.activeInHierarchy) StopCoroutines(mb);
+        }
+
+        internal static void Refresh(GameObject go)
+        {
+            var list = new List<GameObject>();
+            Walk(go, list);
+            foreach (GameObject g in list)
+                foreach (Component c in g.components.ToArray())
+                    if (c is MonoBehaviour mb) Sync(mb);
+        }
+        static void Walk(GameObject go, List<GameObject> list)
+        {
+            list.Add(go);
+            foreach (Transform t in go.transform.children) Walk(t.gameObject, list);
+        }
+
+        internal static void Kill(MonoBehaviour mb)
+        {
+            if (mb.m_Live)
+            {
+                mb.m_Live = false;
+                Call(mb, "OnDisable");
+            }
+            if (mb.m_Awoken) Call(mb, "OnDestroy");
+            StopCoroutines(mb);
+            invokes.RemoveAll(p => p.owner == mb);
+            behaviours.Remove(mb);
+        }
+
+        internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine)
+        {
+            if (!mb.gameObject.activeInHierarchy)
+            {
+                Debug.LogError("Coroutine couldn't be started because the the game object '" + mb.name + "' is inactive!");
+                return null;
+            }
+            var c = new Coroutine { owner = mb, frame = Time.frameCount };
+            c.stack.Push(routine);
+            coroutines.Add(c);
+            c.Step();
+            return c;
+        }
+
+        internal static void StopCoroutines(MonoBehaviour mb)
+        {
+            foreach (Coroutine c in coroutines) if (c.owner == mb) c.done = true;
+        }
+
+        internal static object Call(MonoBehaviour mb, string name)
+        {
+            MethodInfo m = FindMethod(mb.GetType(), name, null);
+            return m == null ? null : Invoke(mb, m, m.GetParameters().Length == 0 ? null : new object[1]);
+        }
+
+        internal static object Invoke(object target, MethodInfo m, object[] args)
+        {
+            try { return m.Invoke(target, args); }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+            return null;
+        }
+
+        // The most derived declaration of a message, of any visibility; with an argument, a one-parameter overload is preferred.
+        internal static MethodInfo FindMethod(Type type, string name, object arg)
+        {
+            var key = (type, name, arg?.GetType());
+            if (methods.TryGetValue(key, out MethodInfo found)) return found;
+            const BindingFlags flags = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+            for (Type t = type; t != null && t != typeof(MonoBehaviour) && found == null; t = t.BaseType)
+            {
+                MethodInfo[] ms = t.GetMethods(flags).Where(x => x.Name == name && !x.IsGenericMethodDefinition).ToArray();
+                Func<MethodInfo, bool> one = x => x.GetParameters().Length == 1 && (arg == null
+                    ? !x.GetParameters()[0].ParameterType.IsValueType : x.GetParameters()[0].ParameterType.IsInstanceOfType(arg));
+                found = arg != null ? ms.FirstOrDefault(one) : null;
+                found = found ?? ms.FirstOrDefault(x => x.GetParameters().Length == 0) ?? ms.FirstOrDefault(one);
+            }
+            return methods[key] = found;
+        }
+    }
+
+    public static class Time
+    {
+        public static float deltaTime { get; internal set; }
+        public static float time { get; internal set; }
+        public static float unscaledTime { get; internal set; }
+        public static int frameCount { get; internal set; }
+    }
+
+    public enum KeyCode { None = 0, Space = 32 }
+
+    public static class Input
+    {
+        public static bool GetKeyDown(KeyCode key) => Engine.keys.Contains(key);
+    }
+
+    public static class GUILayout
+    {
+        public static bool Button(string text) => Engine.inGUI && Engine.buttons.Contains(text);
+    }
+
+    public enum RuntimePlatform { OSXEditor = 0, WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
+
+    public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
+
+    public static class Application
+    {
+        static string m_DataPath = AppContext.BaseDirectory.TrimEnd('/', '\\');
+        public static string dataPath { get { return m_DataPath; } set { m_DataPath = value; } }
+        public static string persistentDataPath { get; set; } = m_DataPath + "/PersistentData";
+        public static string streamingAssetsPath => dataPath + "/StreamingAssets";
+        public static RuntimePlatform platform => RuntimePlatform.Android;
+        public static string version => "1.0";
+        public static bool isPlaying => true;
+        // Set by Quit(); the host reads it and stops.
+        public static bool quitRequested;
+        public static void Quit() { quitRequested = true; }
+
+        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+        public static event LogCallback logMessageReceived;
+        internal static void Raise(string condition, string stackTrace, LogType type) => logMessageReceived?.Invoke(condition, stackTrace, type);
+    }
+
+    // Writes to stderr and raises Application.logMessageReceived (not re-entered from a handler).
+    public static class Debug
+    {
+        static readonly object gate = new object();
+        [ThreadStatic] static bool busy;
+
+        public static void Log(object message) => Write(message, null, LogType.Log);
+        public static void LogWarning(object message) => Write(message, null, LogType.Warning);
+        public static void LogError(object message) => Write(message, null, LogType.Error);
+        public static void LogException(Exception e) => Write(e.GetType().Name + ": " + e.Message, e.StackTrace, LogType.Exception);
+
+        static void Write(object message, string stack, LogType type)
+        {
+            string text = message?.ToString() ?? "Null";
+            lock (gate) Console.Error.WriteLine(type == LogType.Log ? text : "[" + type + "] " + text + (stack == null ? "" : "\n" + stack));
+            if (busy) return;
+            busy = true;
+            try { Application.Raise(text, stack ?? "", type); }
+            catch (Exception e) { lock (gate) Console.Error.WriteLine("[log handler] " + e); }
+            finally { busy = false; }
+        }
+    }
+}
