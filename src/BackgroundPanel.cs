@@ -72,6 +72,7 @@ public class BackgroundPanel : MonoBehaviour
           
             else if (panelDecorator.Count <= 0)
             {
+                currPanelDecort = null;
                 gameObject.SetActive(false);
             }
         }

@@ -124,7 +124,7 @@ public class EquipmentEachDragControler : UIDragDropItem
         }
         else if (eachbox != null)
         {
-            point = eachbox.info.pointVec2;
+            point = eachbox.transform.parent.GetComponent<EquipmentUIObj>().info.point + eachbox.info.pointVec2;
             // A negative result from CheckEachBox rejects the drop; 1 means the cell is in the
             // bag.
             t = PlayerEntity.instanse.equipmentControler.CheckEachBox(eachbox.info);

@@ -13,7 +13,7 @@ public static class SceneBuilder
         Add<AudioManager>("AudioManager", holder);
         // Built inactive so every reference is set before the first Awake, as a loaded scene is.
         GameObject root = Go("UIRoot", null, 0, 0, false);
-        root.AddComponent<UIRoot>().manualHeight = 1280;
+        root.AddComponent<UIRoot>();
         BoxMapManager map = BuildMap(root.transform);
         BuildStart(root.transform, map);
         BuildPopups(root.transform);
@@ -330,10 +330,10 @@ public static class SceneBuilder
         ep.equipGrid = Grid("grid", ep.equipmentsPanel.transform, -309, -75, 103, 105);
         ep.equipEmptys = Cells(ep.equipmentsPanel.transform, -309, -75 + 105 * (EquipmentControler.wy - 1), EquipmentControler.wy);
 
-        ep.bagPanel = Add<UIPanel>("bag", t, -900, 0);
+        ep.bagPanel = Add<UIPanel>("bag", t, -1500, 0);
         ep.bagPanel.depth = 4;
         ep.tp = Tween<TweenPosition>(ep.bagPanel.gameObject, 0.3f);
-        ep.tp.from = new Vector3(-900, 0);
+        ep.tp.from = new Vector3(-1500, 0);
         ep.bagGrid = Grid("grid", ep.bagPanel.transform, -309, 250, 103, 105);
         ep.bagEmptys = Cells(ep.bagPanel.transform, -309, 250 + 105 * (EquipmentControler.bagwy - 1), EquipmentControler.bagwy);
         Label("discard", ep.bagPanel.transform, 0, 170, "拖到这里丢弃").tag = "EquipDestory";
