@@ -1,8 +1,7 @@
 namespace Utility
 {
     /// <summary>
-    /// A plain class with one shared instance, made on first use. Setting Instance to null makes
-    /// the next use start a fresh one.
+    /// A plain class with one shared instance, made on first use.
     /// </summary>
     public class Singleton<T> where T : class, new()
     {
@@ -11,7 +10,6 @@ namespace Utility
         public static T Instance
         {
             get { return instance ?? (instance = new T()); }
-            set { instance = value; }
         }
     }
 }

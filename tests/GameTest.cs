@@ -28,14 +28,10 @@ public abstract class GameTest : IDisposable
     protected void Fresh()
     {
         Engine.Reset();
-        Singleton<StaticUpdater>.Instance = null;
-        Singleton<TimerManager>.Instance = null;
-        Singleton<EventManager>.Instance = null;
-        Singleton<ObjectPoolManager>.Instance = null;
-        Singleton<GameDateManager>.Instance = null;
-        Singleton<ConfigDataManager>.Instance = null;
-        Singleton<SDKManager>.Instance = null;
-        Singleton<SystemTime>.Instance = null;
+        foreach (Type t in new[] { typeof(StaticUpdater), typeof(TimerManager), typeof(EventManager), typeof(ObjectPoolManager), typeof(GameDateManager), typeof(ConfigDataManager), typeof(SDKManager), typeof(SystemTime) })
+        {
+            typeof(Singleton<>).MakeGenericType(t).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        }
         RandomMoveControler.map.Clear();
         BoxMapManager.timers.Clear();
         UIDragDropItem.draggedItems.Clear();
