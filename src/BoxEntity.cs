@@ -45,7 +45,7 @@ public class BoxEntity
     /// </summary>
     public void Exe()
     {
-        if (type == BoxType.Enemy && enemy != null && enemy.hp <= 0)
+        if (type == BoxType.Enemy && enemy.hp <= 0)
         {
             EventManager.Instance.DispatchEvent(EventID.EnemyDie, enemy);
         }

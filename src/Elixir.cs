@@ -32,6 +32,6 @@ public class Elixir : Itembasic
                 addCounts.Add(Random.Range(1 + rare, 3 + rare * 2));
             }
         }
-        name = rareStrs[Mathf.Clamp(rare, 0, 6)] + "品" + herbNames[talentIds[0]];
+        name = rareStrs[rare] + "品" + herbNames[talentIds[0]];
     }
 }

@@ -24,7 +24,7 @@ public class Equipment : Itembasic
     {
         this.rare = rare;
         int element = Random.Range(1, 6);
-        int n = Mathf.Clamp(1 + (rare + Random.Range(0, 3)) / 2, 1, 5);
+        int n = 1 + (rare + Random.Range(0, 3)) / 2;
         List<Vector2Int> path = new List<Vector2Int> { Vector2Int.zero };
         while (path.Count < n)
         {
@@ -36,10 +36,6 @@ public class Equipment : Itembasic
                 {
                     free.Add(p);
                 }
-            }
-            if (free.Count == 0)
-            {
-                break;
             }
             path.Add(free[Random.Range(0, free.Count)]);
         }
@@ -55,11 +51,11 @@ public class Equipment : Itembasic
             box.boxType = (BoxType)element;
             box.pointVec2 = new Vector2Int(path[i].x - minx, path[i].y - miny);
             box.isEnd = i == path.Count - 1;
-            box.fingerVec2s.Add(box.isEnd ? GetOutDir(path, path[i], null).Value : path[i + 1] - path[i]);
+            box.fingerVec2s.Add(box.isEnd ? GetOutDir(path, path[i], Vector2Int.zero) : path[i + 1] - path[i]);
             list.Add(box);
         }
         //效果
-        int effects = Mathf.Min(list.Count, (rare + Random.Range(0, 2)) / 2);
+        int effects = (rare + Random.Range(0, 2)) / 2;
         List<int> ids = new List<int>();
         for (int i = 0; i < list.Count; i++)
         {
@@ -71,34 +67,25 @@ public class Equipment : Itembasic
             box.effectType = (EquipmentEffectType)GlobleHelper.GetWeightRandValueID(new int[] { 0, 5, 3, 2 });
             if (box.effectType == EquipmentEffectType.Split)
             {
-                Vector2Int? d = GetOutDir(path, path[ids[i]], box.fingerVec2s[0]);
-                if (d == null)
-                {
-                    box.effectType = EquipmentEffectType.Change;
-                }
-                else
-                {
-                    box.fingerVec2s.Add(d.Value);
-                }
+                box.fingerVec2s.Add(GetOutDir(path, path[ids[i]], box.fingerVec2s[0]));
             }
         }
-        name = rareStrs[Mathf.Clamp(rare, 0, 6)] + GlobleHelper.GetTalentStr(element) + "法则";
+        name = rareStrs[rare] + GlobleHelper.GetTalentStr(element) + "法则";
     }
 
     /// <summary>
-    /// 指出法则的方向：先在向下的三个方向里随机挑，再试其余方向
+    /// 指出法则的方向（不是 except）：先在向下的三个方向里随机挑，再试其余方向
     /// </summary>
-    static Vector2Int? GetOutDir(List<Vector2Int> path, Vector2Int from, Vector2Int? except)
+    static Vector2Int GetOutDir(List<Vector2Int> path, Vector2Int from, Vector2Int except)
     {
         int first = Random.Range(0, 3);
-        for (int i = 0; i < outDirs.Length; i++)
+        for (int i = 0; ; i++)
         {
             Vector2Int d = outDirs[i < 3 ? (first + i) % 3 : i];
-            if (!path.Contains(from + d) && (except == null || except.Value != d))
+            if (!path.Contains(from + d) && d != except)
             {
                 return d;
             }
         }
-        return null;
     }
 }

@@ -60,21 +60,11 @@ public class EquipmentControler
     /// </summary>
     public int CheckEachBox(EquipmentEachBox box)
     {
-        foreach (var e in equipments)
+        if (equipments.Exists(e => e.list.Contains(box)))
         {
-            if (e.list.Contains(box))
-            {
-                return 0;
-            }
+            return 0;
         }
-        foreach (var e in bagEquipments)
-        {
-            if (e.list.Contains(box))
-            {
-                return 1;
-            }
-        }
-        return -1;
+        return bagEquipments.Exists(e => e.list.Contains(box)) ? 1 : -1;
     }
 
     public void RemoveEquip(Equipment equip)
@@ -138,7 +128,7 @@ public class EquipmentControler
             }
             box.crossPoints.Add(p);
             box.crossType.Add(box.type);
-            if (cell == null || cell.fingerVec2s.Count == 0)
+            if (cell == null)
             {
                 p += Vector2Int.down;
                 continue;

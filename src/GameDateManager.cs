@@ -7,10 +7,7 @@ public class GameDateManager : Singleton<GameDateManager>
 {
     private PlayerBasicData _basicData;
 
-    public PlayerBasicData basicData
-    {
-        get { return _basicData ?? (_basicData = new PlayerBasicData()); }
-    }
+    public PlayerBasicData basicData => _basicData ?? (_basicData = new PlayerBasicData());
 
     public PlayerDateConfig currPlayerDate = new PlayerDateConfig();
 

@@ -1,5 +1,4 @@
 // The start Unity would call: it makes the scene (SceneBuilder) and boots the game as a device does.
-using UnityEngine;
 using Utility;
 
 public class GameMonoManager : SingletonMonoBehaviour<GameMonoManager>

@@ -80,7 +80,7 @@ public static class GlobleHelper
 
     public static string GetTalentStr(int id)
     {
-        return id > 0 && id < talentStrs.Length ? talentStrs[id] : "";
+        return talentStrs[id];
     }
 
     /// <summary>

@@ -4,7 +4,7 @@ using UnityEngine;
 namespace Utility
 {
     /// <summary>
-    /// Pools of IPoolObject clones, one pool per prefab name. Destroyed objects leave their pool.
+    /// Pools of IPoolObject clones, one pool per prefab name.
     /// </summary>
     public class ObjectPoolManager : Singleton<ObjectPoolManager>
     {
@@ -18,7 +18,6 @@ namespace Utility
                 pool = new List<IPoolObject>();
                 pools.Add(prefabName, pool);
             }
-            pool.RemoveAll(o => (o as Object) == null);
             return pool;
         }
 
@@ -44,10 +43,6 @@ namespace Utility
 
         public void Recycle(IPoolObject obj)
         {
-            if ((obj as Object) == null)
-            {
-                return;
-            }
             obj.isUse = false;
             obj.DormancyObj();
         }

@@ -31,15 +31,12 @@ public class PlaceEntity
         placeID = Random.Range(1, placeNames.Length);
         placeName = placeNames[placeID];
         goodPlaceLevel = RandLevel(level / 2);
-        boxwidgets = new int[6];
         boxwidgets[0] = Mathf.Max(0, Random.Range(0, 10) + 10 - goodPlaceLevel * 3);
         for (int i = 1; i < 6; i++)
         {
             boxwidgets[i] = Random.Range(2, 21);
         }
         boxwidgets[placeID] += 10;
-        elixirList = new List<Elixir>();
-        equipList = new List<Equipment>();
         int c = Random.Range(1, 3 + goodPlaceLevel);
         for (int i = 0; i < c; i++)
         {
@@ -67,22 +64,11 @@ public class PlaceEntity
             return null;
         }
         int i = Random.Range(0, treasureCount);
-        Itembasic item;
-        if (i < elixirList.Count)
+        Itembasic item = i < elixirList.Count ? elixirList[i] : equipList[i - elixirList.Count];
+        if (!keep)
         {
-            item = elixirList[i];
-            if (!keep)
-            {
-                elixirList.RemoveAt(i);
-            }
-        }
-        else
-        {
-            item = equipList[i - elixirList.Count];
-            if (!keep)
-            {
-                equipList.RemoveAt(i - elixirList.Count);
-            }
+            elixirList.Remove(item as Elixir);
+            equipList.Remove(item as Equipment);
         }
         return item;
     }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UnityEngine;
 using Utility;
 
 // 玩家：境界、经验、元素认知（天赋）与法则
@@ -7,7 +6,7 @@ using Utility;
 public class PlayerEntity
 {
     //成神的境界
-    public const int GODLEVEL = 12;
+    const int GODLEVEL = 12;
 
     public int level;
     public ulong exp;
@@ -34,7 +33,7 @@ public class PlayerEntity
     /// <summary>
     /// 升到下一境界所需经验：10 * (level + 1)^3，即 10, 80, 270, 640 ...
     /// </summary>
-    public static ulong GetMaxExp(int level)
+    static ulong GetMaxExp(int level)
     {
         ulong l = (ulong)(level + 1);
         return 10 * l * l * l;
@@ -47,7 +46,7 @@ public class PlayerEntity
 
     public void AddExp(int add)
     {
-        exp += (ulong)Mathf.Max(0, add);
+        exp += (ulong)add;
         while (exp >= maxExp)
         {
             exp -= maxExp;
@@ -65,7 +64,7 @@ public class PlayerEntity
 
     public void AddTalent(int[] adds)
     {
-        for (int i = 0; i < adds.Length && i < talents.Length; i++)
+        for (int i = 0; i < talents.Length; i++)
         {
             talents[i] += adds[i];
         }

@@ -11,12 +11,9 @@ namespace Utility
     /// </summary>
     public static class PlayerPrefsHelper
     {
-        private static T Read<T>(string key) where T : class
+        public static T GetSafetyDataKey<T>(string key) where T : class
         {
-            if (!PlayerPrefs.HasKey(key))
-            {
-                return null;
-            }
+            // A missing key reads as "", which JsonUtility turns into null.
             try
             {
                 return JsonUtility.FromJson<T>(PlayerPrefs.GetString(key));
@@ -28,21 +25,14 @@ namespace Utility
             }
         }
 
-        public static T GetSafetyDataKey<T>(string key) where T : class
-        {
-            return Read<T>(key);
-        }
-
         public static List<T> GetSafetyListKey<T>(string key)
         {
-            Serialization<T> data = Read<Serialization<T>>(key);
-            return (data == null ? null : data.ToList()) ?? new List<T>();
+            return GetSafetyDataKey<Serialization<T>>(key)?.ToList() ?? new List<T>();
         }
 
         public static Dictionary<TKey, TValue> GetSafetyDictionaryKey<TKey, TValue>(string key)
         {
-            Serialization<TKey, TValue> data = Read<Serialization<TKey, TValue>>(key);
-            return (data == null ? null : data.ToDictionary()) ?? new Dictionary<TKey, TValue>();
+            return GetSafetyDataKey<Serialization<TKey, TValue>>(key)?.ToDictionary() ?? new Dictionary<TKey, TValue>();
         }
 
         public static void SetData<T>(string key, T data)

@@ -108,9 +108,9 @@ public static class SceneBuilder
         Transform t = sp.transform;
         sp.boxMapManager = map;
         sp.versionLabel = Label("versionLabel", t, 0, -600);
-        sp.startBtn = Btn("startBtn", t, 0, 0, "开始游戏", sp.OnClick_Start);
+        Btn("startBtn", t, 0, 0, "开始游戏", sp.OnClick_Start);
         sp.rankBtn = Btn("rankBtn", t, 0, -100, "排行榜", sp.OnClick_Rank);
-        sp.quitBtn = Btn("quitBtn", t, 0, -200, "退出游戏", sp.OnClick_Quit);
+        Btn("quitBtn", t, 0, -200, "退出游戏", sp.OnClick_Quit);
         Btn("settingBtn", t, 300, 600, "设置", sp.OnClick_Setting);
         Btn("aBtn", t, -300, 600, "A", sp.OnClick_A);
         sp.A = Go("A", t, -300, 540, false);
@@ -326,12 +326,10 @@ public static class SceneBuilder
         EquipmentPanel ep = Add<EquipmentPanel>("EquipmentPanel", m);
         Transform t = ep.transform;
         ep.equipmentsPanel = Add<UIPanel>("equips", t);
-        ep.equipmentsPanel.depth = 2;
         ep.equipGrid = Grid("grid", ep.equipmentsPanel.transform, -309, -75, 103, 105);
         ep.equipEmptys = Cells(ep.equipmentsPanel.transform, -309, -75 + 105 * (EquipmentControler.wy - 1), EquipmentControler.wy);
 
         ep.bagPanel = Add<UIPanel>("bag", t, -1500, 0);
-        ep.bagPanel.depth = 4;
         ep.tp = Tween<TweenPosition>(ep.bagPanel.gameObject, 0.3f);
         ep.tp.from = new Vector3(-1500, 0);
         ep.bagGrid = Grid("grid", ep.bagPanel.transform, -309, 250, 103, 105);
@@ -395,7 +393,7 @@ public static class SceneBuilder
     static CurrElixirPanel CurrElixir(Transform m)
     {
         CurrElixirPanel ce = Add<CurrElixirPanel>("CurrElixirPanel", m, -560, 150);
-        ce.gameObject.AddComponent<UIPanel>().depth = 3;
+        ce.gameObject.AddComponent<UIPanel>();
         ce.moveX = new Vector2Int(-560, -200);
         ce.tweenPosition = Tween<TweenPosition>(ce.gameObject, 0.3f);
         ce.tweenPosition.from = new Vector3(-560, 150);

@@ -42,7 +42,7 @@ namespace Utility
         }
 
         // StaticUpdater drops the RenderUpdate of a destroyed component by itself.
-        protected void OnDestroy()
+        void OnDestroy()
         {
             OnDestruct();
         }

@@ -7,11 +7,11 @@ namespace Utility
 {
     /// <summary>
     /// Runs the registered callbacks every frame and hosts coroutines, through one hidden
-    /// GameObject that is made again on the next use if it was destroyed.
+    /// GameObject.
     /// </summary>
     public class StaticUpdater : Singleton<StaticUpdater>
     {
-        public class Runner : MonoBehaviour
+        class Runner : MonoBehaviour
         {
             public StaticUpdater owner;
 
@@ -24,19 +24,14 @@ namespace Utility
         private List<Action> callBacks = new List<Action>();
         private Runner runner;
 
-        private Runner Host()
+        public StaticUpdater()
         {
-            if (runner == null)
-            {
-                runner = new GameObject("StaticUpdater").AddComponent<Runner>();
-                runner.owner = this;
-            }
-            return runner;
+            runner = new GameObject("StaticUpdater").AddComponent<Runner>();
+            runner.owner = this;
         }
 
         public void AddRenderUpdateCallBack(Action callBack)
         {
-            Host();
             callBacks.Add(callBack);
         }
 
@@ -47,7 +42,7 @@ namespace Utility
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            return Host().StartCoroutine(routine);
+            return runner.StartCoroutine(routine);
         }
 
         /// <summary>
@@ -62,8 +57,7 @@ namespace Utility
                 {
                     continue;
                 }
-                UnityEngine.Object target = callBack.Target as UnityEngine.Object;
-                if (callBack.Target is UnityEngine.Object && target == null)
+                if (callBack.Target is UnityEngine.Object target && target == null)
                 {
                     callBacks.Remove(callBack);
                     continue;

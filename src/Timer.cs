@@ -12,10 +12,9 @@ namespace Utility
             GameTimeUpdate
         }
 
-        public TimerType type;
-        public float seconds;
-        public float time;
-        public int count;
-        public Action callBack;
+        internal float seconds;
+        internal float time;
+        internal int count;
+        internal Action callBack;
     }
 }

@@ -11,13 +11,15 @@ namespace Utility
     {
         private List<Timer> timers = new List<Timer>();
 
+        public TimerManager()
+        {
+            StaticUpdater.Instance.AddRenderUpdateCallBack(Update);
+        }
+
         public Timer AddTimer(float seconds, Action callBack, Timer.TimerType type = Timer.TimerType.GameTimeUpdate, int count = 1)
         {
-            Timer timer = new Timer { seconds = seconds, callBack = callBack, type = type, count = count };
+            Timer timer = new Timer { seconds = seconds, callBack = callBack, count = count };
             timers.Add(timer);
-            // Registered again each time so it stays registered once, also on a new StaticUpdater host.
-            StaticUpdater.Instance.RemoveRenderUpdateCallBack(Update);
-            StaticUpdater.Instance.AddRenderUpdateCallBack(Update);
             return timer;
         }
 
@@ -51,10 +53,7 @@ namespace Utility
                     {
                         timers.Remove(timer);
                     }
-                    if (timer.callBack != null)
-                    {
-                        timer.callBack();
-                    }
+                    timer.callBack();
                 }
             }
         }

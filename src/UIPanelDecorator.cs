@@ -14,7 +14,7 @@ namespace Utility
         /// </summary>
         public virtual void OnClickBlackBG()
         {
-            SingletonMonoBehaviour<UIManager>.Instance.HidePanel(this, PanelHideType.Hide);
+            UIManager.Instance.HidePanel(this, PanelHideType.Hide);
         }
     }
 }

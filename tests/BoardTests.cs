@@ -238,7 +238,6 @@ public class BoardTests : GameTest
         OpenBoard(d =>
         {
             d.playerEntity.level = 11;
-            d.playerEntity.maxExp = PlayerEntity.GetMaxExp(11);
             d.playerEntity.exp = d.playerEntity.maxExp - 1;
             d.playerEntity.passTime = 123;
             d.playerEntity.talents = new[] { 3, 1, 1, 1, 1 };

@@ -46,18 +46,13 @@ public class UIDragDropItem : MonoBehaviour
         OnDragDropRelease(UICamera.hoveredObject);
     }
 
+    // The game's one drag item overrides both without calling them.
     protected virtual void OnDragDropStart()
     {
-        if (!draggedItems.Contains(this)) draggedItems.Add(this);
-        mParent = mTrans.parent;
-        if (UIDragDropRoot.root != null) mTrans.parent = UIDragDropRoot.root;
     }
 
     protected virtual void OnDragDropRelease(GameObject surface)
     {
-        UIDragDropContainer c = surface != null ? NGUITools.FindInParents<UIDragDropContainer>(surface) : null;
-        mTrans.parent = c == null ? mParent : c.reparentTarget != null ? c.reparentTarget : c.transform;
-        OnDragDropEnd();
     }
 
     protected virtual void OnDragDropEnd()
@@ -71,19 +66,10 @@ public class UIDragDropItem : MonoBehaviour
     }
 }
 
+// Never added by the scene, so root stays null.
 public class UIDragDropRoot : MonoBehaviour
 {
     public static Transform root;
-
-    protected void OnEnable()
-    {
-        root = transform;
-    }
-
-    protected void OnDisable()
-    {
-        if (root == transform) root = null;
-    }
 }
 
 public class UIDragDropContainer : MonoBehaviour

@@ -4,33 +4,19 @@ using UnityEngine;
 
 public class UIGrid : MonoBehaviour
 {
-    public enum Arrangement { Horizontal, Vertical }
     public enum Sorting { None, Alphabetic }
 
-    public Arrangement arrangement = Arrangement.Horizontal;
     public Sorting sorting = Sorting.None;
     public int maxPerLine;
     public float cellWidth = 200f;
     public float cellHeight = 200f;
 
-    public bool repositionNow
-    {
-        set { if (value) enabled = true; }
-    }
-
     protected void Start()
     {
         Reposition();
-        enabled = false;
     }
 
-    protected void Update()
-    {
-        Reposition();
-        enabled = false;
-    }
-
-    // Active children in order (by name when Alphabetic): line by line, maxPerLine to a line (0: one line).
+    // Active children in order (by name when Alphabetic), laid out horizontally: maxPerLine to a line (0: one line).
     public void Reposition()
     {
         List<Transform> list = new List<Transform>();
@@ -41,10 +27,7 @@ public class UIGrid : MonoBehaviour
         int y = 0;
         foreach (Transform t in list)
         {
-            float z = t.localPosition.z;
-            t.localPosition = arrangement == Arrangement.Horizontal
-                ? new Vector3(cellWidth * x, -cellHeight * y, z)
-                : new Vector3(cellWidth * y, -cellHeight * x, z);
+            t.localPosition = new Vector3(cellWidth * x, -cellHeight * y, t.localPosition.z);
             if (++x >= maxPerLine && maxPerLine > 0)
             {
                 x = 0;

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's tweens (UITweener, TweenPosition, TweenScale, TweenAlpha, UIPlayTween, SpringPosition): they move their values each frame.
+// Stand-in for NGUI's tweens (UITweener, TweenPosition, TweenScale, TweenAlpha, UIPlayTween; SpringPosition is only looked up): the tweens move their values each frame.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -119,30 +119,27 @@ public class TweenAlpha : UITweener
 {
     public float from = 1f;
     public float to = 1f;
-    UIRect mRect;
+    UIWidget mRect;
 
-    // Fades the widget or panel on its object, else the first one below it.
+    // Fades the widget on its object, else the first one below it.
     protected override void OnUpdate(float factor, bool isFinished)
     {
-        if (mRect == null) mRect = GetComponent<UIRect>();
-        if (mRect == null) mRect = GetComponentInChildren<UIRect>();
+        if (mRect == null) mRect = GetComponent<UIWidget>();
+        if (mRect == null) mRect = GetComponentInChildren<UIWidget>();
         if (mRect != null) mRect.alpha = Mathf.Lerp(from, to, factor);
     }
 }
 
 public class UIPlayTween : MonoBehaviour
 {
-    public GameObject tweenTarget;
-    public bool includeChildren;
     public bool resetOnPlay;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
     int mActive;
 
-    // Plays the active tweens on the target (default: this object); onFinished runs when all have ended.
+    // Plays the tweens on this object (NGUI's default target); onFinished runs when all have ended.
     public void Play(bool forward)
     {
-        GameObject go = tweenTarget != null ? tweenTarget : gameObject;
-        UITweener[] tweens = includeChildren ? go.GetComponentsInChildren<UITweener>() : go.GetComponents<UITweener>();
+        UITweener[] tweens = gameObject.GetComponents<UITweener>();
         mActive = tweens.Length;
         foreach (UITweener tw in tweens)
         {
@@ -162,20 +159,7 @@ public class UIPlayTween : MonoBehaviour
     }
 }
 
+// Never added by the scene: the drag code only looks it up to switch it off.
 public class SpringPosition : MonoBehaviour
 {
-    public Vector3 target = Vector3.zero;
-    public float strength = 10f;
-
-    // Eases localPosition toward target; stops there.
-    protected void Update()
-    {
-        float k = 1f - Mathf.Exp(-strength * Mathf.Min(Time.deltaTime, 1f));
-        transform.localPosition = Vector3.Lerp(transform.localPosition, target, k);
-        if ((target - transform.localPosition).sqrMagnitude < 0.0001f)
-        {
-            transform.localPosition = target;
-            enabled = false;
-        }
-    }
 }

@@ -1,18 +1,12 @@
-// Stand-in for NGUI's widgets and panels (UIRect, UIWidget, UILabel, UISprite, UITexture, UIPanel, UIRoot, UIDrawCall): they hold what they show; nothing is drawn.
+// Stand-in for NGUI's widgets and panels (UIWidget, UILabel, UISprite, UITexture, UIPanel, UIRoot, UIDrawCall): they hold what they show; nothing is drawn.
 using UnityEngine;
 
-public abstract class UIRect : MonoBehaviour
-{
-    public abstract float alpha { get; set; }
-}
-
-public class UIWidget : UIRect
+public class UIWidget : MonoBehaviour
 {
     public Color color = Color.white;
-    public int width = 100;
     public int height = 100;
 
-    public override float alpha
+    public float alpha
     {
         get { return color.a; }
         set { Color c = color; c.a = value; color = c; }
@@ -52,13 +46,11 @@ public class UITexture : UIWidget
     public float fillAmount = 1f;
 }
 
-public class UIPanel : UIRect
+public class UIPanel : MonoBehaviour
 {
     public int depth;
     // Clip rectangle: centre x, y and size z, w.
     public Vector4 baseClipRegion;
-
-    public override float alpha { get; set; } = 1f;
 
     public Vector4 finalClipRegion
     {

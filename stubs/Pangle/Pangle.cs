@@ -1,5 +1,4 @@
 // Stand-in for the Pangle ad SDK (ByteDance.Union): AD SDK STAND-IN, it shows no real ad and nothing leaves the machine; a loaded ad "plays" to its end at once and grants its reward.
-using System;
 using UnityEngine;
 
 namespace ByteDance.Union
@@ -32,61 +31,48 @@ namespace ByteDance.Union
 
     public enum AdOrientation
     {
-        Vertical,
-        Horizontal
+        Vertical
     }
 
+    // No ad is fetched, so the slot's settings are not kept.
     public class AdSlot
     {
-        public string codeId;
-        public string userId;
-        public AdOrientation orientation;
-
         public class Builder
         {
-            AdSlot slot = new AdSlot();
-
             public Builder SetCodeId(string id)
             {
-                slot.codeId = id;
                 return this;
             }
 
             public Builder SetUserID(string id)
             {
-                slot.userId = id;
                 return this;
             }
 
             public Builder SetOrientation(AdOrientation orientation)
             {
-                slot.orientation = orientation;
                 return this;
             }
 
             public AdSlot Build()
             {
-                return slot;
+                return new AdSlot();
             }
         }
     }
 
+    // Only the callbacks the stand-in makes.
     public interface IRewardVideoAdListener
     {
-        void OnError(int code, string message);
         void OnRewardVideoAdLoad(RewardVideoAd ad);
-        void OnExpressRewardVideoAdLoad(ExpressRewardVideoAd ad);
         void OnRewardVideoCached();
     }
 
     public interface IRewardAdInteractionListener
     {
         void OnAdShow();
-        void OnAdVideoBarClick();
         void OnAdClose();
         void OnVideoComplete();
-        void OnVideoSkip();
-        void OnVideoError();
         void OnRewardVerify(bool rewardVerify, int rewardAmount, string rewardName);
     }
 
@@ -95,14 +81,13 @@ namespace ByteDance.Union
         // The ad is "loaded" at once: handed to the listener, then reported cached.
         public void LoadRewardVideoAd(AdSlot adSlot, IRewardVideoAdListener listener)
         {
-            listener.OnRewardVideoAdLoad(new RewardVideoAd { slot = adSlot });
+            listener.OnRewardVideoAdLoad(new RewardVideoAd());
             listener.OnRewardVideoCached();
         }
     }
 
-    public class RewardVideoAd : IDisposable
+    public class RewardVideoAd
     {
-        public AdSlot slot;
         IRewardAdInteractionListener listener;
 
         public void SetRewardAdInteractionListener(IRewardAdInteractionListener listener)

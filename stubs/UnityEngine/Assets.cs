@@ -1,5 +1,4 @@
-// Stands in for Unity assets and loading: AssetBundle (a folder, one file per asset), WWW (local files),
-// Texture2D, AudioClip/AudioSource, ScriptableObject, Resources, SceneManager, SpriteAtlas.
+// Stands in for Unity assets and loading: AssetBundle (a folder, one file per asset), WWW (local files), Texture2D, AudioClip/AudioSource, ScriptableObject, Resources, SceneManager, SpriteAtlas.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -8,50 +7,34 @@ using Newtonsoft.Json.Linq;
 
 namespace UnityEngine
 {
-    static class LocalPath
-    {
-        // "file://x" is x; an Android package path "...!assets/x" (or "...!/assets/x") is streamingAssetsPath + "/x".
-        internal static string Of(string url)
-        {
-            int i = url.IndexOf("!assets", StringComparison.Ordinal);
-            if (i < 0) i = url.IndexOf("!/assets", StringComparison.Ordinal);
-            if (i >= 0) return Application.streamingAssetsPath + url.Substring(url.IndexOf("assets", i, StringComparison.Ordinal) + 6);
-            return url.StartsWith("file://") ? url.Substring(7) : url;
-        }
-    }
-
+    // Reads a local file at once.
     public class WWW
     {
         public WWW(string url)
         {
-            this.url = url;
-            try { bytes = File.ReadAllBytes(LocalPath.Of(url)); }
-            catch (Exception e) { error = e.Message; bytes = new byte[0]; }
+            try { text = File.ReadAllText(url); }
+            catch (Exception e) { error = e.Message; }
         }
-        public string url { get; }
-        public byte[] bytes { get; }
-        public string text => System.Text.Encoding.UTF8.GetString(bytes);
+        public string text { get; }
         public string error { get; }
         public bool isDone => true;
     }
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
-        public static ScriptableObject CreateInstance(Type type) => (ScriptableObject)Ser.Create(type);
     }
 
+    // Holds no pixels.
     public class Texture : Object
     {
-        public int width, height;
     }
 
     public class Texture2D : Texture
     {
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public Texture2D(int width, int height) { }
     }
 
-    public enum AudioDataLoadState { Unloaded, Loading, Loaded, Failed }
+    public enum AudioDataLoadState { Loaded }
 
     // A placeholder clip: a name and a length, no samples.
     public class AudioClip : Object
@@ -84,18 +67,15 @@ namespace UnityEngine
         string dir;
         readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 
-        public static AssetBundle LoadFromFile(string path)
+        // An Android package path "...!assets/x" is streamingAssetsPath + "/x".
+        public static AssetBundleCreateRequest LoadFromFileAsync(string path)
         {
-            string dir = LocalPath.Of(path);
-            if (!Directory.Exists(dir))
-            {
-                Debug.LogError("Unable to open archive file: " + path);
-                return null;
-            }
-            return new AssetBundle { dir = dir, name = Path.GetFileName(dir) };
+            int i = path.IndexOf("!assets", StringComparison.Ordinal);
+            string dir = i < 0 ? path : Application.streamingAssetsPath + path.Substring(i + 7);
+            if (Directory.Exists(dir)) return new AssetBundleCreateRequest { assetBundle = new AssetBundle { dir = dir, name = Path.GetFileName(dir) } };
+            Debug.LogError("Unable to open archive file: " + path);
+            return new AssetBundleCreateRequest();
         }
-
-        public static AssetBundleCreateRequest LoadFromFileAsync(string path) => new AssetBundleCreateRequest { assetBundle = LoadFromFile(path) };
 
         public T LoadAsset<T>(string name) where T : Object => LoadAsset(name) as T;
         public Object LoadAsset(string name)
@@ -111,19 +91,14 @@ namespace UnityEngine
         {
             string ext = Path.GetExtension(file).ToLowerInvariant(), name = Path.GetFileNameWithoutExtension(file);
             Object o = null;
-            if (ext == ".png")
-            {
-                byte[] b = File.ReadAllBytes(file);
-                Func<int, int> be = i => b.Length >= i + 4 ? (b[i] << 24) | (b[i + 1] << 16) | (b[i + 2] << 8) | b[i + 3] : 0;
-                o = new Texture2D(be(16), be(20));
-            }
+            if (ext == ".png") o = new Texture2D(0, 0);
             else if (ext == ".asset")
             {
                 string json = File.ReadAllText(file);
                 string cls = (string)JObject.Parse(json)["m_Script"];
                 Type t = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(cls)).FirstOrDefault(x => x != null);
                 if (t == null) { Debug.LogError("No script class " + cls + " for " + file); return null; }
-                o = ScriptableObject.CreateInstance(t);
+                o = (Object)Ser.Create(t);
                 JsonUtility.FromJsonOverwrite(json, o);
             }
             else if (Path.GetFileName(file) == "AssetBundleManifest")
@@ -154,7 +129,7 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {

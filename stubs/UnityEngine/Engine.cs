@@ -17,7 +17,7 @@ namespace UnityEngine
         internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), pendingKeys = new HashSet<KeyCode>();
         internal static readonly HashSet<string> buttons = new HashSet<string>(), pendingButtons = new HashSet<string>();
         internal static bool inGUI;
-        static readonly Dictionary<(Type, string, Type), MethodInfo> methods = new Dictionary<(Type, string, Type), MethodInfo>();
+        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
         // Live root objects in creation order.
         public static IEnumerable<GameObject> Roots => objects.Where(o => o.transform.parent == null).ToArray();
@@ -55,7 +55,6 @@ namespace UnityEngine
                 c.Step();
             }
             coroutines.RemoveAll(c => c.done);
-            foreach (MonoBehaviour mb in behaviours.ToArray()) if (mb.m_Live && mb.m_Started) Call(mb, "LateUpdate");
             inGUI = true;
             foreach (MonoBehaviour mb in behaviours.ToArray()) if (mb.m_Live) Call(mb, "OnGUI");
             inGUI = false;
@@ -132,8 +131,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + mb.name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = mb, frame = Time.frameCount };
-            c.stack.Push(routine);
+            var c = new Coroutine { owner = mb, routine = routine, frame = Time.frameCount };
             coroutines.Add(c);
             c.Step();
             return c;
@@ -144,34 +142,18 @@ namespace UnityEngine
             foreach (Coroutine c in coroutines) if (c.owner == mb) c.done = true;
         }
 
-        internal static object Call(MonoBehaviour mb, string name)
+        // Calls a message: the most derived parameterless method of that name, of any visibility.
+        internal static void Call(MonoBehaviour mb, string name)
         {
-            MethodInfo m = FindMethod(mb.GetType(), name, null);
-            return m == null ? null : Invoke(mb, m, m.GetParameters().Length == 0 ? null : new object[1]);
-        }
-
-        internal static object Invoke(object target, MethodInfo m, object[] args)
-        {
-            try { return m.Invoke(target, args); }
-            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
-            return null;
-        }
-
-        // The most derived declaration of a message, of any visibility; with an argument, a one-parameter overload is preferred.
-        internal static MethodInfo FindMethod(Type type, string name, object arg)
-        {
-            var key = (type, name, arg?.GetType());
-            if (methods.TryGetValue(key, out MethodInfo found)) return found;
-            const BindingFlags flags = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-            for (Type t = type; t != null && t != typeof(MonoBehaviour) && found == null; t = t.BaseType)
+            var key = (mb.GetType(), name);
+            if (!methods.TryGetValue(key, out MethodInfo m))
             {
-                MethodInfo[] ms = t.GetMethods(flags).Where(x => x.Name == name && !x.IsGenericMethodDefinition).ToArray();
-                Func<MethodInfo, bool> one = x => x.GetParameters().Length == 1 && (arg == null
-                    ? !x.GetParameters()[0].ParameterType.IsValueType : x.GetParameters()[0].ParameterType.IsInstanceOfType(arg));
-                found = arg != null ? ms.FirstOrDefault(one) : null;
-                found = found ?? ms.FirstOrDefault(x => x.GetParameters().Length == 0) ?? ms.FirstOrDefault(one);
+                for (Type t = key.Item1; t != typeof(MonoBehaviour) && m == null; t = t.BaseType)
+                    m = t.GetMethod(name, BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+                methods[key] = m;
             }
-            return methods[key] = found;
+            try { m?.Invoke(mb, null); }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
         }
     }
 
@@ -183,7 +165,7 @@ namespace UnityEngine
         public static int frameCount { get; internal set; }
     }
 
-    public enum KeyCode { None = 0, Space = 32 }
+    public enum KeyCode { Space }
 
     public static class Input
     {
@@ -195,9 +177,9 @@ namespace UnityEngine
         public static bool Button(string text) => Engine.inGUI && Engine.buttons.Contains(text);
     }
 
-    public enum RuntimePlatform { OSXEditor = 0, WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
+    public enum RuntimePlatform { Android }
 
-    public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
+    public enum LogType { Error, Warning, Log, Exception }
 
     public static class Application
     {

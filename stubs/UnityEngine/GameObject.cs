@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -82,15 +81,11 @@ namespace UnityEngine
         }
 
         // Calls the named method (any visibility, most derived) on every MonoBehaviour of this object.
-        public void SendMessage(string methodName, object value = null)
+        public void SendMessage(string methodName)
         {
             if (!activeInHierarchy) return;
             foreach (Component c in components.ToArray())
-            {
-                if (!(c is MonoBehaviour) || c.destroyed) continue;
-                MethodInfo m = Engine.FindMethod(c.GetType(), methodName, value);
-                if (m != null) Engine.Invoke(c, m, m.GetParameters().Length == 0 ? null : new[] { value });
-            }
+                if (c is MonoBehaviour mb && !c.destroyed) Engine.Call(mb, methodName);
         }
 
         internal void RemoveComponent(Component c)
@@ -118,11 +113,9 @@ namespace UnityEngine
         public Transform transform => m_GameObject?.transform;
         public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
         public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
-        public bool CompareTag(string t) => m_GameObject.tag == t;
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => m_GameObject.GetComponentInParent<T>();
-        public void SendMessage(string methodName, object value = null) => m_GameObject.SendMessage(methodName, value);
     }
 }

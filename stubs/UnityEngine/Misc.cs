@@ -9,7 +9,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
     [AttributeUsage(AttributeTargets.Method)] public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
     [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class CreateAssetMenuAttribute : Attribute { public string menuName { get; set; } public string fileName { get; set; } }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class CreateAssetMenuAttribute : Attribute { public string menuName, fileName; }
 
     public class Material : Object
     {
@@ -31,7 +31,6 @@ namespace UnityEngine
     {
         [SerializeField] Material m_Material;
         bool own;
-        public bool enabled = true;
         public int sortingOrder;
         public Material sharedMaterial { get { return m_Material; } set { m_Material = value; own = false; } }
         // Reading gives this renderer its own copy of the shared material, as Unity does.

@@ -1,6 +1,5 @@
-// Stands in for Behaviour, MonoBehaviour, coroutines (Coroutine, YieldInstruction) and AsyncOperation.
+// Stands in for Behaviour, MonoBehaviour, coroutines (Coroutine) and AsyncOperation.
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -28,46 +27,26 @@ namespace UnityEngine
         public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Pending { owner = this, name = methodName, at = Time.time + time });
     }
 
-    public class YieldInstruction { }
-
-    public class AsyncOperation : YieldInstruction
+    // Nothing loads in the background: every operation is done at once.
+    public class AsyncOperation
     {
-        public bool isDone { get; internal set; } = true;
-        public float progress => isDone ? 1 : 0;
+        public bool isDone => true;
+        public float progress => 1;
     }
 
-    // A running coroutine: a stack of enumerators (a yielded IEnumerator runs nested), stepped once a frame.
-    public sealed class Coroutine : YieldInstruction
+    // A running coroutine, stepped once a frame: whatever it yields (null, a number, a done AsyncOperation) waits one frame.
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
-        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        internal object wait;
+        internal IEnumerator routine;
         internal int frame;
         internal bool done;
 
         internal void Step()
         {
-            while (!done)
-            {
-                if (!owner || !owner.gameObject.activeInHierarchy) { done = true; return; }
-                if (wait is AsyncOperation op && !op.isDone) return;
-                if (wait is Coroutine c && !c.done) return;
-                wait = null;
-                IEnumerator top = stack.Peek();
-                bool moved;
-                try { moved = top.MoveNext(); }
-                catch (System.Exception e) { Debug.LogException(e); done = true; return; }
-                if (!moved)
-                {
-                    stack.Pop();
-                    done = stack.Count == 0;
-                    continue;
-                }
-                object cur = top.Current;
-                if (cur is IEnumerator nested) { stack.Push(nested); continue; }
-                if (cur is AsyncOperation || cur is Coroutine) wait = cur;
-                return;
-            }
+            if (!owner || !owner.gameObject.activeInHierarchy) { done = true; return; }
+            try { done = !routine.MoveNext(); }
+            catch (System.Exception e) { Debug.LogException(e); done = true; }
         }
     }
 }

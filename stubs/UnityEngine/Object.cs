@@ -26,7 +26,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
 
         public static Object Instantiate(Object original) => Cloner.Clone(original, null);
-        public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent);
 
         public static void Destroy(Object obj)
@@ -37,7 +36,6 @@ namespace UnityEngine
             else if (!(obj is Transform)) obj.destroyed = true;
         }
 
-        public static T FindObjectOfType<T>() where T : Object => FindObjectOfType<T>(false);
         public static T FindObjectOfType<T>(bool includeInactive) where T : Object => FindObjectsOfType<T>(includeInactive).FirstOrDefault();
         public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : Object
         {
@@ -109,10 +107,8 @@ namespace UnityEngine
 
         internal static void CopyFields(object from, object to, Type type, Dictionary<Object, Object> map, int depth)
         {
-            (from as ISerializationCallbackReceiver)?.OnBeforeSerialize();
             foreach (var f in Ser.Fields(type))
                 f.SetValue(to, Copy(f.GetValue(from), map, depth));
-            (to as ISerializationCallbackReceiver)?.OnAfterDeserialize();
         }
 
         static object Copy(object v, Dictionary<Object, Object> map, int depth)

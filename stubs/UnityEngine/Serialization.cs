@@ -83,7 +83,7 @@ namespace UnityEngine
             }
         }
 
-        // An AudioClip is written as {"name":..., "length":...}; a plain string is read as its name.
+        // An AudioClip is written as {"name":..., "length":...}.
         class ClipConverter : JsonConverter
         {
             public override bool CanConvert(Type t) => t == typeof(AudioClip);
@@ -91,7 +91,6 @@ namespace UnityEngine
             {
                 JToken j = JToken.Load(r);
                 if (j.Type == JTokenType.Null) return null;
-                if (j.Type == JTokenType.String) return new AudioClip { name = (string)j };
                 return new AudioClip { name = (string)j["name"] ?? "", length = (float?)j["length"] ?? 0 };
             }
             public override void WriteJson(JsonWriter w, object v, JsonSerializer s)
@@ -109,11 +108,8 @@ namespace UnityEngine
             ReferenceLoopHandling = ReferenceLoopHandling.Ignore,
         };
 
-        public static string ToJson(object obj) => ToJson(obj, false);
-        public static string ToJson(object obj, bool prettyPrint) =>
-            obj == null ? "" : JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, settings);
-        public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
-        public static object FromJson(string json, Type type) => string.IsNullOrEmpty(json) ? null : JsonConvert.DeserializeObject(json, type, settings);
+        public static string ToJson(object obj) => obj == null ? "" : JsonConvert.SerializeObject(obj, settings);
+        public static T FromJson<T>(string json) => string.IsNullOrEmpty(json) ? default(T) : JsonConvert.DeserializeObject<T>(json, settings);
         public static void FromJsonOverwrite(string json, object objectToOverwrite) => JsonConvert.PopulateObject(json, objectToOverwrite, settings);
     }
 
@@ -133,21 +129,17 @@ namespace UnityEngine
                 data = new Dictionary<string, object>();
                 if (File.Exists(loadedFrom))
                     foreach (var p in JObject.Parse(File.ReadAllText(loadedFrom)).Properties())
-                        data[p.Name] = p.Value.Type == JTokenType.Integer ? (int)p.Value : p.Value.Type == JTokenType.Float ? (float)p.Value : (object)(string)p.Value;
+                        data[p.Name] = p.Value.Type == JTokenType.Integer ? (int)p.Value : (object)(string)p.Value;
                 return data;
             }
         }
 
         internal static void Forget() { data = null; }
         public static bool HasKey(string key) => Data.ContainsKey(key);
-        public static void DeleteKey(string key) => Data.Remove(key);
-        public static void DeleteAll() => Data.Clear();
         public static void SetString(string key, string value) => Data[key] = value ?? "";
         public static void SetInt(string key, int value) => Data[key] = value;
-        public static void SetFloat(string key, float value) => Data[key] = value;
         public static string GetString(string key, string defaultValue = "") => Data.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
         public static int GetInt(string key, int defaultValue = 0) => Data.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0) => Data.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
         public static void Save()
         {
             Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
