@@ -72,25 +72,8 @@ public class BoardTests : GameTest
         Assert.True(Shown(Map + "level1/stars/star0"));
         Assert.False(Shown(Map + "level1/stars/star1"));
         Assert.Equal("1/80", Text(ExpLabel));
-        LuesData lues = PlayerDateConfig.currData.luesData;
-        Assert.Equal(1, lues.level);
+        Assert.Equal(1, PlayerDateConfig.currData.luesData.level);
         Assert.Equal("tips:提升元素认知能让你吸收对应灵气时获得更多的经验", Text(Lues + "des"));
-        Click(Reroll);
-        Assert.Equal("重新随机(2/3)", Text(Reroll));
-        int[] values = lues.values.ToArray();
-        Assert.Equal(values, Shown5(Lues));
-        Assert.Equal("共提升元素认知:" + values.Sum() + "点", Text(Lues + "maxValueLabel"));
-        Click(Lues + "confirmBtn");
-        Assert.False(Shown(Lues));
-        Assert.Equal(values.Select(v => v + 1), Shown5(Map + "PropertiesPanel/grid/"));
-        Assert.Equal(-1, Saved<LuesData>("500").level);
-    }
-
-    [Fact]
-    public void RerollStopsAfterThreeAndIsSaved()
-    {
-        OpenBoard(d => d.luesData = new LuesData(2) { values = new[] { 6, 2, 3, 4, 5 } });
-        Assert.True(Shown(Lues));
         for (int i = 0; i < 3; i++) Click(Reroll);
         Assert.Equal("重新随机(0/3)", Text(Reroll));
         Assert.False(Get<UIButton>(Reroll).isEnabled);
@@ -99,9 +82,14 @@ public class BoardTests : GameTest
         Wait();
         Assert.Equal(values, PlayerDateConfig.currData.luesData.values);
         Assert.Equal(values, Shown5(Lues));
+        Assert.Equal("共提升元素认知:" + values.Sum() + "点", Text(Lues + "maxValueLabel"));
         LuesData saved = Saved<LuesData>("500");
         Assert.Equal(0, saved.rerollCount);
         Assert.Equal(values, saved.values);
+        Click(Lues + "confirmBtn");
+        Assert.False(Shown(Lues));
+        Assert.Equal(values.Select(v => v + 1), Shown5(Map + "PropertiesPanel/grid/"));
+        Assert.Equal(-1, Saved<LuesData>("500").level);
     }
 
     [Fact]

@@ -40,6 +40,9 @@ public class EquipmentTests : GameTest
 
         Click(At(1, 0).gameObject);
         Assert.False(Shown(Equip + "newEquip/guide"));
+        Drag(CellOf(b, 0, 0), CellOf(a, 1, 0));
+        Assert.Equal(new Vector2Int(2, 0), Player.equipmentControler.equipments.Single().point);
+        Assert.Equal(Vector3.zero, CellOf(b, 0, 0).transform.parent.localPosition);
         Drag(CellOf(b, 0, 0), Find(Equip + "bag/empties/cell31"));
         Assert.Equal(new Vector2Int(3, 1), Player.equipmentControler.bagEquipments.Single().point);
         Assert.Equal(new Vector3(309, 105), CellOf(b, 0, 0).transform.parent.localPosition);
@@ -133,22 +136,15 @@ public class EquipmentTests : GameTest
     }
 
     [Fact]
-    public void AbsorbStopsTheTile()
+    public void TilesAbsorbedLeavingBySideOrIntoAFullColumnAreLost()
     {
-        EquipmentControler c = Laws(Piece(2, 1, Cell(0, 0, EquipmentEffectType.Absorb)));
+        EquipmentControler c = Laws(Piece(0, 2, Cell(0, 0, EquipmentEffectType.None, BoxType.Wood, Vector2Int.left)), Piece(2, 1, Cell(0, 0, EquipmentEffectType.Absorb)));
         Assert.Empty(Fall(c, BoxType.Metal, 2, out List<BoxEntity> split, out List<BoxEntity> lost));
         Assert.True(lost.Single().isAbsorb);
         Assert.Equal(Path(2, 2, 2, 1), lost[0].crossPoints);
         Assert.Empty(split);
-        Assert.Empty(PlayerDateConfig.currData.boxList);
-    }
-
-    [Fact]
-    public void TilesLeavingBySideOrIntoAFullColumnAreLost()
-    {
-        EquipmentControler c = Laws(Piece(0, 2, Cell(0, 0, EquipmentEffectType.None, BoxType.Wood, Vector2Int.left)));
-        Assert.Empty(Fall(c, BoxType.Fire, 0, out _, out List<BoxEntity> lost));
-        Assert.Single(lost);
+        Assert.Empty(Fall(c, BoxType.Fire, 0, out _, out lost));
+        Assert.False(lost.Single().isAbsorb);
         for (int y = 0; y < 5; y++) PlayerDateConfig.currData.boxList.Add(Tile(BoxType.Fire, 1, y));
         Assert.Empty(Fall(c, BoxType.Fire, 1, out _, out lost));
         Assert.Single(lost);

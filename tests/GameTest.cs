@@ -24,10 +24,11 @@ public abstract class GameTest : IDisposable
         UnityEngine.Random.InitState(7);
     }
 
-    // What a restart of the program clears: objects, statics, singletons, the PlayerPrefs cache (the file stays).
+    // What a restart of the program clears: objects (with their invokes and coroutines), statics, singletons, the PlayerPrefs cache (the file stays).
     protected void Fresh()
     {
-        Engine.Reset();
+        Clear();
+        typeof(PlayerPrefs).GetField("data", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         foreach (Type t in new[] { typeof(StaticUpdater), typeof(TimerManager), typeof(EventManager), typeof(ObjectPoolManager), typeof(GameDateManager), typeof(ConfigDataManager), typeof(SDKManager), typeof(SystemTime) })
         {
             typeof(Singleton<>).MakeGenericType(t).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
@@ -36,11 +37,18 @@ public abstract class GameTest : IDisposable
         BoxMapManager.timers.Clear();
         UIDragDropItem.draggedItems.Clear();
         StorageMapTable.CurrSaveIndex = 0;
+        Application.quitRequested = false;
         // Drops handlers left by earlier tests' objects (AndDebug subscribes a lambda it never removes).
         typeof(Application).GetField("logMessageReceived", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         Application.logMessageReceived += OnLog;
         Application.dataPath = AppContext.BaseDirectory.TrimEnd('/', '\\');
         Application.persistentDataPath = temp;
+    }
+
+    static void Clear()
+    {
+        foreach (GameObject go in Engine.Roots) UnityEngine.Object.Destroy(go);
+        Assert.Empty(Engine.Roots);
     }
 
     void OnLog(string text, string stack, LogType type)
@@ -51,8 +59,8 @@ public abstract class GameTest : IDisposable
     // Every test also fails on an exception or error the game logged (the stand-in logs them instead of throwing).
     public void Dispose()
     {
+        Clear();
         Application.logMessageReceived -= OnLog;
-        Engine.Reset();
         try { Directory.Delete(temp, true); } catch (IOException) { }
         Assert.True(errors.Count == 0, string.Join("\n", errors));
     }

@@ -130,8 +130,8 @@ public class WidgetTests : GameTest
         ui.backgroundPanel = Make<BackgroundPanel>("bg");
         ui.backgroundPanel.uipanel = ui.backgroundPanel.gameObject.AddComponent<UIPanel>();
         ui.backgroundPanel.gameObject.SetActive(false);
-        UIChildPanelDecorator a = Make<UIChildPanelDecorator>("a"), b = Make<UIChildPanelDecorator>("b");
-        (a.depth, b.depth) = (10, 20);
+        UIChildPanelDecorator a = Make<UIChildPanelDecorator>("a"), b = Make<UIChildPanelDecorator>("b"), c = Make<UIChildPanelDecorator>("c");
+        (a.depth, b.depth, c.depth) = (10, 20, 30);
         a.OpenPanel(true);
         Assert.Equal(9, ui.backgroundPanel.uipanel.depth);
         b.OpenPanel(true);
@@ -142,6 +142,9 @@ public class WidgetTests : GameTest
         Assert.InRange(ui.backgroundPanel.uipanel.depth, 0, 9);
         a.ClosePanel();
         Assert.False(a.gameObject.activeSelf || ui.backgroundPanel.gameObject.activeSelf);
+        c.OpenPanel(true);
+        c.ClosePanel();
+        Assert.False(ui.backgroundPanel.gameObject.activeSelf);
     }
 
     [Fact]
@@ -158,7 +161,7 @@ public class WidgetTests : GameTest
             r.priorObj = i > 0 ? chart.rounds[i - 1].currTexture : null;
             chart.rounds.Add(r);
         }
-        (chart.curve, chart.movetime) = (AnimationCurve.Linear(0, 0, 1, 1), 0.5f);
+        (chart.curve, chart.movetime) = (AnimationCurve.EaseInOut(0, 0, 1, 1), 0.5f);
         UIStarsGridContorl stars = Make<UIStarsGridContorl>("stars", root);
         stars.grid = stars.gameObject.AddComponent<UIGrid>();
         for (int i = 0; i < 5; i++) Make<UISprite>("star", stars.transform);
@@ -351,14 +354,14 @@ public class WidgetTests : GameTest
     {
         GameObject prefab = new GameObject("fx");
         prefab.AddComponent<CALVITRAParticleSystemPoolObject>();
-        Make<ParticleSystem>("ps", prefab.transform).duration = 0.5f;
+        Make<ParticleSystem>("ps", prefab.transform);
         prefab.SetActive(false);
         IPoolObject fx = ObjectPoolManager.Instance.Acquire(prefab, null);
         ParticleSystem ps = fx.myTran.GetComponentInChildren<ParticleSystem>();
         Assert.True(ps.IsAlive());
-        Wait(0.3f);
+        Wait(0.8f);
         Assert.True(fx.isUse);
-        Wait(0.5f);
+        Wait(0.4f);
         Assert.False(fx.isUse || fx.myTran.gameObject.activeSelf);
         Assert.Same(fx, ObjectPoolManager.Instance.Acquire(prefab, null));
         Assert.True(ps.IsAlive());

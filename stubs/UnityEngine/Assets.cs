@@ -50,9 +50,8 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1;
         public bool loop, playOnAwake = true;
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = clip != null; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { }
+        public void Stop() { }
     }
 
     public class AssetBundleCreateRequest : AsyncOperation
@@ -131,21 +130,10 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode { Single }
 
-    public struct Scene
-    {
-        public string name { get; internal set; }
-    }
-
-    // Nothing is loaded: the scene name is recorded.
+    // Nothing is loaded.
     public static class SceneManager
     {
-        internal static string active = "";
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
-        {
-            active = sceneName;
-            return new AsyncOperation();
-        }
-        public static Scene GetActiveScene() => new Scene { name = active };
+        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) => new AsyncOperation();
     }
 }
 

@@ -62,22 +62,6 @@ namespace UnityEngine
             buttons.Clear();
         }
 
-        // Destroys every object and forgets time, input, invokes, coroutines, the scene and the PlayerPrefs cache.
-        public static void Reset()
-        {
-            foreach (GameObject go in Roots) Object.Destroy(go);
-            objects.Clear();
-            behaviours.Clear();
-            coroutines.Clear();
-            invokes.Clear();
-            keys.Clear(); pendingKeys.Clear(); buttons.Clear(); pendingButtons.Clear();
-            Time.deltaTime = Time.time = Time.unscaledTime = 0;
-            Time.frameCount = 0;
-            PlayerPrefs.Forget();
-            Application.quitRequested = false;
-            SceneManagement.SceneManager.active = "";
-        }
-
         // Unity's activation rules for one behaviour: Awake on first activation, OnEnable/OnDisable on changes.
         internal static void Sync(MonoBehaviour mb)
         {

@@ -73,15 +73,14 @@ namespace UnityEngine
 
     public class BoxCollider : Collider { }
 
-    // Alive while playing, for `duration` seconds of game time after Play.
+    // Alive while playing, for one second of game time after Play.
     public class ParticleSystem : Component
     {
-        public float duration = 1;
         bool playing;
         float start;
         public void Play(bool withChildren = true) { playing = true; start = Time.time; }
         public void Stop(bool withChildren = true) { playing = false; }
         public void Clear(bool withChildren = true) { }
-        public bool IsAlive(bool withChildren = true) => playing && Time.time - start < duration;
+        public bool IsAlive(bool withChildren = true) => playing && Time.time - start < 1;
     }
 }

@@ -15,7 +15,6 @@ namespace UnityEngine
 
         public virtual string name { get { return m_Name; } set { m_Name = value; } }
         public int GetInstanceID() => id;
-        public override string ToString() => name + " (" + GetType().FullName + ")";
 
         public static implicit operator bool(Object o) => !ReferenceEquals(o, null) && !o.destroyed;
         public static bool operator ==(Object a, Object b)

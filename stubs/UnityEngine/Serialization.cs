@@ -134,8 +134,6 @@ namespace UnityEngine
             }
         }
 
-        internal static void Forget() { data = null; }
-        public static bool HasKey(string key) => Data.ContainsKey(key);
         public static void SetString(string key, string value) => Data[key] = value ?? "";
         public static void SetInt(string key, int value) => Data[key] = value;
         public static string GetString(string key, string defaultValue = "") => Data.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
