@@ -36,6 +36,7 @@ public static class Program
                 Console.WriteLine("error: " + e.Message);
             }
         }
+        if (!Application.quitRequested) Application.Quit();
     }
 
     static void Run(float seconds)
@@ -125,6 +126,10 @@ public static class Program
         if (w != null && w.color != Color.white) s.AppendFormat(" color={0:0.00},{1:0.00},{2:0.00},{3:0.00}", w.color.r, w.color.g, w.color.b, w.color.a);
         UISlider sl = go.GetComponent<UISlider>();
         if (sl != null) s.Append(" value=" + sl.value.ToString("0.00"));
+        AudioSource au = go.GetComponent<AudioSource>();
+        if (au != null && au.clip != null) s.Append(" clip=" + au.clip.name);
+        Quaternion q = go.transform.localRotation;
+        if (q.z != 0) s.AppendFormat(" rot={0:0}", 2 * Math.Atan2(q.z, q.w) * 180 / Math.PI);
         Console.WriteLine(s);
         for (int i = 0; i < go.transform.childCount; i++)
         {

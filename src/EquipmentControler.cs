@@ -76,7 +76,7 @@ public class EquipmentControler
     /// <summary>
     /// 新方块从 (x, wy-1) 进入法则格，每步下落一格。元素方块经过法则格子时：
     /// 转化改变属性，分裂沿每支箭头各发出一个副本（原方块放入 splits），吸收则停下（放入 losts），
-    /// 之后沿格子的箭头继续。从底部流出的方块落在那一列，加入棋盘并返回；
+    /// 之后沿格子的箭头继续。从底部流出的方块落在那一列的下一个空行，加入棋盘并返回；
     /// 被吸收、从两侧或顶部流出、步数超限或落点那列已满的放入 losts。
     /// </summary>
     public List<BoxEntity> CreatBox(BoxEntity box, int x, List<BoxEntity> splits, List<BoxEntity> losts)
@@ -106,12 +106,13 @@ public class EquipmentControler
             if (p.y < 0 && p.x >= 0 && p.x < wx)
             {
                 //从底部流出：落到棋盘这一列
-                if (PlayerDateConfig.currData.GetBoxCount(p.x) >= BoxMapManager.wy)
+                int row = PlayerDateConfig.currData.GetBoxCount(p.x);
+                if (row >= BoxMapManager.wy)
                 {
                     losts.Add(box);
                     return;
                 }
-                box.x = p.x;
+                box.SetPoint(p.x, row);
                 PlayerDateConfig.currData.boxList.Add(box);
                 lands.Add(box);
                 return;

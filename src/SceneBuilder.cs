@@ -1,6 +1,7 @@
 // Builds in code the scene the first commit ships without: the objects and references a Unity scene file would hold.
 using System.Collections.Generic;
 using UnityEngine;
+using Utility;
 
 public static class SceneBuilder
 {
@@ -11,12 +12,17 @@ public static class SceneBuilder
     {
         pre = Go("Prefabs", holder, 0, 0, false).transform;
         Add<AudioManager>("AudioManager", holder);
+        holder.gameObject.AddComponent<TestAudion>();
         // Built inactive so every reference is set before the first Awake, as a loaded scene is.
         GameObject root = Go("UIRoot", null, 0, 0, false);
         root.AddComponent<UIRoot>();
         BoxMapManager map = BuildMap(root.transform);
         BuildStart(root.transform, map);
         BuildPopups(root.transform);
+        BackgroundPanel bg = Add<BackgroundPanel>("BackgroundPanel", root.transform, 0, 0, false);
+        bg.uipanel = bg.gameObject.AddComponent<UIPanel>();
+        Click(bg.gameObject, bg.ClickObjcet);
+        Add<UIManager>("UIManager", holder).backgroundPanel = bg;
         Flyer(root.transform, "GetTreasure", (int)RandomMoveControler.MoveType.GetTreasure, "exp");
         Flyer(root.transform, "ElixirGet", (int)RandomMoveControler.MoveType.ElixirGet, "icon_ys1");
         root.SetActive(true);
@@ -294,7 +300,8 @@ public static class SceneBuilder
         c.rounds = new List<FollowRound>();
         for (int i = 0; i < 6; i++)
         {
-            FollowRound r = Add<FollowRound>("round" + i, c.transform);
+            // Each segment sits inside the one before it, so the turns add up.
+            FollowRound r = Add<FollowRound>("round" + i, i > 0 ? c.rounds[i - 1].transform : c.transform);
             r.currTexture = r.gameObject.AddComponent<UITexture>();
             r.priorObj = i > 0 ? c.rounds[i - 1].currTexture : null;
             c.rounds.Add(r);

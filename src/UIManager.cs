@@ -12,7 +12,7 @@ namespace Utility
         public void SetPanelOpenType(UIPanelDecorator panel, PanelOpenType openType, bool isShowBlackBG)
         {
             panel.gameObject.SetActive(true);
-            if (isShowBlackBG && backgroundPanel != null)
+            if (isShowBlackBG)
             {
                 backgroundPanel.AddUIPanelDecorator(panel, panel.depth);
             }
@@ -21,10 +21,7 @@ namespace Utility
         public void HidePanel(UIPanelDecorator panel, PanelHideType hideType)
         {
             panel.gameObject.SetActive(false);
-            if (backgroundPanel != null)
-            {
-                backgroundPanel.RemoveUIPanelDecorator(panel);
-            }
+            backgroundPanel.RemoveUIPanelDecorator(panel);
         }
     }
 }

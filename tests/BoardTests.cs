@@ -34,6 +34,34 @@ public class BoardTests : GameTest
     }
 
     [Fact]
+    public void TheThirtiethDaySaveKeepsTheRowOfALandingTile()
+    {
+        OpenBoard(d => d.boxList.AddRange(Enumerable.Range(0, 7).Select(x => Tile(BoxType.Metal, x, 0))), 29);
+        Click(Map + "tapArea");
+        int tiles = Board.Count;
+        Fresh();
+        Boot();
+        Click(Menu + "startBtn");
+        Click(Menu + "ChooseSavePanel/slot0");
+        Assert.Equal(tiles, Tiles().Select(t => t.transform.localPosition).Distinct().Count());
+    }
+
+    [Fact]
+    public void ThePlaceChartsSegmentsTurnByAllTheFillsBeforeThem()
+    {
+        OpenBoard(d => d.placeEntity = Place(1, "青木林", 0, 10, 10, 10, 10, 0));
+        string path = Map + "PlaceUIObj/chart/round0";
+        float turn = 0;
+        for (int i = 1; i < 6; i++)
+        {
+            path += "/round" + i;
+            Quaternion q = Find(path).transform.localRotation;
+            turn += (float)(2 * System.Math.Atan2(q.z, q.w) * 180 / System.Math.PI);
+            Assert.Equal(90 * (i - 1), turn, 1);
+        }
+    }
+
+    [Fact]
     public void ClickClearsOnlyTheConnectedSameTypeGroup()
     {
         OpenBoard(d => d.boxList.AddRange(new[] { Tile(BoxType.Wood, 0, 0), Tile(BoxType.Wood, 0, 1), Tile(BoxType.Wood, 1, 0),

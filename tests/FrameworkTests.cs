@@ -114,6 +114,9 @@ public class FrameworkTests : GameTest
         Wait(0.1f);
         Click(button, 0);
         Assert.Contains(AudioManager.Instance.GetComponentsInChildren<AudioSource>(), a => a.clip.name == "ui_open");
+        Engine.PressButton("A1");
+        Wait(0.1f);
+        Assert.Contains(AudioManager.Instance.GetComponentsInChildren<AudioSource>(), a => a.clip.name == "area_occupy");
     }
 
     // A data folder of its own: bundle "tex" and "scenes" both depend on "base".

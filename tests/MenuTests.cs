@@ -84,6 +84,11 @@ public class MenuTests : GameTest
         Assert.False(Shown("UIRoot/PopupPanel/message"));
         Assert.Equal("空存档", Text(Slots + "slot0/timelabel"));
         Assert.False(Shown(Slots + "slot0/destoryBtn"));
+        Click(Menu + "quitBtn");
+        Fresh();
+        Boot();
+        Click(Menu + "startBtn");
+        Assert.Equal("空存档", Text(Slots + "slot0/timelabel"));
         Click(Slots + "slot0");
         Assert.Empty(Board);
         Assert.Empty(Tiles());

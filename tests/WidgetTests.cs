@@ -126,17 +126,15 @@ public class WidgetTests : GameTest
         PopupPanel.Instance.ShowPopup("again");
         Assert.Equal(2, Find("UIRoot/PopupPanel").GetComponentsInChildren<PopupUIObj>(true).Length);
 
-        UIManager ui = Make<UIManager>("UIManager");
-        ui.backgroundPanel = Make<BackgroundPanel>("bg");
-        ui.backgroundPanel.uipanel = ui.backgroundPanel.gameObject.AddComponent<UIPanel>();
-        ui.backgroundPanel.gameObject.SetActive(false);
+        UIManager ui = UIManager.Instance;
+        Assert.False(Shown("UIRoot/BackgroundPanel"));
         UIChildPanelDecorator a = Make<UIChildPanelDecorator>("a"), b = Make<UIChildPanelDecorator>("b"), c = Make<UIChildPanelDecorator>("c");
         (a.depth, b.depth, c.depth) = (10, 20, 30);
         a.OpenPanel(true);
         Assert.Equal(9, ui.backgroundPanel.uipanel.depth);
         b.OpenPanel(true);
         Assert.Equal(19, ui.backgroundPanel.uipanel.depth);
-        ui.backgroundPanel.ClickObjcet();
+        Click("UIRoot/BackgroundPanel", 0);
         Assert.False(b.gameObject.activeSelf);
         Assert.True(a.gameObject.activeSelf && ui.backgroundPanel.gameObject.activeSelf);
         Assert.InRange(ui.backgroundPanel.uipanel.depth, 0, 9);

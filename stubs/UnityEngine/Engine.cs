@@ -174,9 +174,13 @@ namespace UnityEngine
         public static RuntimePlatform platform => RuntimePlatform.Android;
         public static string version => "1.0";
         public static bool isPlaying => true;
-        // Set by Quit(); the host reads it and stops.
+        // Set by Quit(); the host reads it and stops. Quitting writes PlayerPrefs to disk, as Unity does.
         public static bool quitRequested;
-        public static void Quit() { quitRequested = true; }
+        public static void Quit()
+        {
+            quitRequested = true;
+            PlayerPrefs.Save();
+        }
 
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
         public static event LogCallback logMessageReceived;
