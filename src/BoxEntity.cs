@@ -2,7 +2,9 @@ using System.Collections.Generic;
 using UnityEngine;
 using Utility;
 
-// 棋盘上的一个方块：类型、位置、携带物，以及落下时经过法则格的路径
+/// <summary>
+/// 棋盘上的一个方块：类型、位置、携带物，以及落下时经过法则格的路径
+/// </summary>
 [System.Serializable]
 public class BoxEntity
 {

@@ -1,4 +1,6 @@
-// 方块类型：1..5 为五行元素，也是天赋 id
+/// <summary>
+/// 方块类型：1..5 为五行元素，也是天赋 id
+/// </summary>
 public enum BoxType
 {
     Null = 0,

@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// 灵草：吸收后提升对应元素认知（天赋）
+/// <summary>
+/// 灵草：吸收后提升对应元素认知（天赋）
+/// </summary>
 [System.Serializable]
 public class Elixir : Itembasic
 {

@@ -1,6 +1,8 @@
 using UnityEngine;
 
-// 敌人数据（只有数据，目前没有代码会生成敌人）
+/// <summary>
+/// 敌人：名字、血量与攻击，以及名字渐变的上下两色
+/// </summary>
 [System.Serializable]
 public class EnemyEntity
 {

@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// 法则：由相连的格子组成，放在法则格上改变落下灵气的流向与属性
+/// <summary>
+/// 法则：由相连的格子组成，放在法则格上改变落下灵气的流向与属性
+/// </summary>
 [System.Serializable]
 public class Equipment : Itembasic
 {

@@ -1,9 +1,11 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// 玩家的法则格（wx*wy，对准棋盘 7 列）与背包（bagwx*bagwy）
-// 坐标：格子 (x,y)，x 向右，y 向上（第 0 行在最下面，与 EquipmentPanel 一致）；
-// 法则格子位置 = 法则的 point + 格子的 pointVec2；箭头同样 y 向上，Vector2Int.down 即向下流
+/// <summary>
+/// 玩家的法则格（wx*wy，对准棋盘 7 列）与背包（bagwx*bagwy）
+/// 坐标：格子 (x,y)，x 向右，y 向上（第 0 行在最下面，与 EquipmentPanel 一致）；
+/// 法则格子位置 = 法则的 point + 格子的 pointVec2；箭头同样 y 向上，Vector2Int.down 即向下流
+/// </summary>
 [System.Serializable]
 public class EquipmentControler
 {

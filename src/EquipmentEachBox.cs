@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// 法则的一个格子：元素、在法则内的位置、流向箭头、效果
+/// <summary>
+/// 法则的一个格子：元素、在法则内的位置、流向箭头、效果
+/// </summary>
 [System.Serializable]
 public class EquipmentEachBox
 {

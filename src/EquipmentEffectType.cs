@@ -1,4 +1,6 @@
-// 法则格子的效果
+/// <summary>
+/// 法则格子的效果
+/// </summary>
 public enum EquipmentEffectType
 {
     None = 0,

@@ -1,6 +1,8 @@
-// The start Unity would call: it makes the scene (SceneBuilder) and boots the game as a device does.
 using Utility;
 
+/// <summary>
+/// The start Unity would call: it makes the scene (SceneBuilder) and boots the game as a device does.
+/// </summary>
 public class GameMonoManager : SingletonMonoBehaviour<GameMonoManager>
 {
     public string channelId = "local";

@@ -1,28 +1,26 @@
 using UnityEngine;
 
-// 全局工具：权重随机、颜色、文字
+/// <summary>
+/// 全局工具：权重随机、颜色、文字
+/// </summary>
 public static class GlobleHelper
 {
     static readonly string[] talentStrs = { "", "木", "火", "土", "金", "水" };
 
     /// <summary>
-    /// 按权重随机返回下标（负权重按 0 算；总和为 0 时均匀随机）
+    /// 按权重随机返回下标
     /// </summary>
     public static int GetWeightRandValueID(int[] weights)
     {
         int sum = 0;
         for (int i = 0; i < weights.Length; i++)
         {
-            sum += Mathf.Max(0, weights[i]);
-        }
-        if (sum <= 0)
-        {
-            return Random.Range(0, weights.Length);
+            sum += weights[i];
         }
         int r = Random.Range(0, sum);
         for (int i = 0; i < weights.Length; i++)
         {
-            r -= Mathf.Max(0, weights[i]);
+            r -= weights[i];
             if (r < 0)
             {
                 return i;

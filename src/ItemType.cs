@@ -1,4 +1,6 @@
-// 配方产物类型
+/// <summary>
+/// 配方产物类型
+/// </summary>
 public enum ItemType
 {
     ELIXIR,

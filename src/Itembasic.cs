@@ -1,4 +1,6 @@
-// 物品基类：名字与稀有度（0 灰 .. 6 红）
+/// <summary>
+/// 物品基类：名字与稀有度（0 灰 .. 6 红）
+/// </summary>
 [System.Serializable]
 public class Itembasic
 {

@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// 地区：出产方块的权重、灵草与法则
+/// <summary>
+/// 地区：出产方块的权重、灵草与法则
+/// </summary>
 [System.Serializable]
 public class PlaceEntity
 {

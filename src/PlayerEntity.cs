@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using Utility;
 
-// 玩家：境界、经验、元素认知（天赋）与法则
+/// <summary>
+/// 玩家：境界、经验、元素认知（天赋）与法则
+/// </summary>
 [System.Serializable]
 public class PlayerEntity
 {

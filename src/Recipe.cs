@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 
-// 配方：产物类型、名字、所需方块与数量
+/// <summary>
+/// 配方：产物类型、名字、所需方块与数量
+/// </summary>
 [System.Serializable]
 public class Recipe
 {

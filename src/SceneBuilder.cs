@@ -1,8 +1,10 @@
-// Builds in code the scene the first commit ships without: the objects and references a Unity scene file would hold.
 using System.Collections.Generic;
 using UnityEngine;
 using Utility;
 
+/// <summary>
+/// Builds in code the scene the first commit ships without: the objects and references a Unity scene file would hold.
+/// </summary>
 public static class SceneBuilder
 {
     // Inactive holder of the prefab templates: the pools and RandomMoveControler clone them.

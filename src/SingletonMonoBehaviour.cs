@@ -41,7 +41,6 @@ namespace Utility
         {
         }
 
-        // StaticUpdater drops the RenderUpdate of a destroyed component by itself.
         void OnDestroy()
         {
             OnDestruct();

@@ -47,7 +47,7 @@ namespace Utility
 
         /// <summary>
         /// Works on a copy, so callbacks may add or remove callbacks; one removed meanwhile is
-        /// skipped, and one whose component was destroyed is dropped.
+        /// skipped.
         /// </summary>
         private void RunCallBacks()
         {
@@ -57,19 +57,7 @@ namespace Utility
                 {
                     continue;
                 }
-                if (callBack.Target is UnityEngine.Object target && target == null)
-                {
-                    callBacks.Remove(callBack);
-                    continue;
-                }
-                try
-                {
-                    callBack();
-                }
-                catch (Exception e)
-                {
-                    Debug.LogError(e);
-                }
+                callBack();
             }
         }
     }

@@ -12,9 +12,9 @@ namespace Utility
             GameTimeUpdate
         }
 
-        internal float seconds;
-        internal float time;
-        internal int count;
-        internal Action callBack;
+        public float seconds;
+        public float time;
+        public int count;
+        public Action callBack;
     }
 }
