@@ -36,7 +36,7 @@ public static class Program
                 Console.WriteLine("error: " + e.Message);
             }
         }
-        if (!Application.quitRequested) Application.Quit();
+        Application.Quit();
     }
 
     static void Run(float seconds)
