@@ -116,6 +116,7 @@ public class BoxBasic : MonoBehaviourPoolBasic
     public void InitObj(BoxEntity info)
     {
         this.info = info;
+        isuesing = true;
 
         //enemy
 
@@ -130,7 +131,6 @@ public class BoxBasic : MonoBehaviourPoolBasic
             itemObj.SetActive(true);
             enemyObj.gameObject.SetActive(false);
             sprite.color = GlobleHelper.GetBgColor((int)type);
-            isuesing = true;
             ysSpr.spriteName = "icon_ys" + (int)type;
             ysSpr.color = Color.white;
             // Type values up to 5, and AD, use the first background. All other types use the

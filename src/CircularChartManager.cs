@@ -47,7 +47,7 @@ public class CircularChartManager : MonoBehaviour {
 
         for (int i = 0; i < rounds.Count; i++)
         {
-            statetemp.Add( (float)values[i]/sumvalue);
+            statetemp.Add(sumvalue == 0 ? 0 : (float)values[i]/sumvalue);
         }
          // Stopping first keeps two tweens from writing the same segments, and the new tween
          // starts from the fills shown right now.

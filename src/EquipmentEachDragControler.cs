@@ -107,14 +107,14 @@ public class EquipmentEachDragControler : UIDragDropItem
 
         // A drop on the EquipDestory tag only sets a flag; removal and recycling run in the next
         // Update, outside the drag callback.
-        if (surface.CompareTag("EquipDestory"))
+        if (surface != null && surface.CompareTag("EquipDestory"))
         {//删除机制
             isdestory = true;
             return;
         }
 
-        var bagBox = surface.GetComponent<EmptyBoxUIObj>();
-        var eachbox = surface.GetComponent<EquipmentEachBoxUIObj>();
+        var bagBox = (surface != null) ? surface.GetComponent<EmptyBoxUIObj>() : null;
+        var eachbox = (surface != null) ? surface.GetComponent<EquipmentEachBoxUIObj>() : null;
         var point = Vector2Int.zero;
         int t = 0;
         if (bagBox != null)

@@ -31,12 +31,12 @@ public class SavePlayerData
     public SavePlayerData() {
         gametime = 0;
         talents = null;
-        versionId = float.Parse(Application.version);
+        versionId = float.Parse(string.Join(".", Application.version.Split('.').Take(2)), System.Globalization.CultureInfo.InvariantCulture);
     }
     public SavePlayerData(ulong passtime)
     {
         gametime = passtime;
         talents = PlayerEntity.instanse.passedTalents.ToArray();
-        versionId = float.Parse(Application.version);
+        versionId = float.Parse(string.Join(".", Application.version.Split('.').Take(2)), System.Globalization.CultureInfo.InvariantCulture);
     }
 }

@@ -36,6 +36,7 @@ public class MainSlideUIObj : MonoBehaviour
         oldexp = exp;
         oldmaxExp = maxExp;
         this.setf = setf;
+        StopAllCoroutines();
         RefershTex();
     }
     public void Refresh(ulong exp, ulong maxExp)

@@ -93,6 +93,10 @@ public class PlayerDateConfig
                 deleteBoxList.Add(boxList[i]);
             }
         }
+        for (int i = 0; i < deleteBoxList.Count; i++)
+        {
+            boxList.Remove(deleteBoxList[i]);
+        }
         // Listeners for PlaceAlter see the new placeEntity already assigned.
         EventManager.Instance.DispatchEvent(EventID.PlaceAlter);
     }

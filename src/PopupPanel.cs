@@ -45,14 +45,14 @@ public class PopupPanel : SingletonMonoBehaviour<PopupPanel>
 
     public void Click_confrim()
     {
-        // The action runs before the dialog hides, so a message dialog opened from inside the
-        // action is hidden straight away.
-        confrimAction?.Invoke();
+        // The dialog hides before the action runs, so a message dialog opened from inside the
+        // action stays shown.
         popupMassage.SetActive(false);
+        confrimAction?.Invoke();
     }
     public void Click_cancel()
     {
-        cancelAction?.Invoke();
         popupMassage.SetActive(false);
+        cancelAction?.Invoke();
     }
 }

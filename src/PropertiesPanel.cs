@@ -84,7 +84,7 @@ public class PropertiesPanel : MonoBehaviour
             t += Time.deltaTime;
             if (t > moveTime)
             {
-                oldValue = player.talents;
+                player.talents.CopyTo(oldValue, 0);
                 for (int i = 0; i < boxes.Count; i++)
                 {
                     boxes[i].value = oldValue[i];

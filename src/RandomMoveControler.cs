@@ -38,14 +38,14 @@ public class RandomMoveControler : MonoBehaviour {
 
 	void Awake()
 	{
-		// The first instance that wakes with an id keeps it, and later ones with that id are not
-		// registered.
-		if (map.ContainsKey(id))
+		// The first instance that wakes with an id keeps it while it lives, and later ones with that
+		// id are not registered; one that wakes after it was destroyed takes its place.
+		if (map.ContainsKey(id) && map[id] != null)
 		{
 			return;
 		}
 
-		map.Add(id, this);
+		map[id] = this;
 	}
 
     /// <summary>

@@ -150,8 +150,9 @@ public class SDKManager : Singleton<SDKManager>
                 Instance.rewardVerify = false;
                 GameDateManager.Instance.basicData.adShowTotal++;
             }
-            // The ad is dropped and the next one requested after every close, whether or not it
+            // The ad is disposed and the next one requested after every close, whether or not it
             // was rewarded.
+            Instance.rewardVideoAd.Dispose();
             Instance.rewardVideoAd = null;
             Instance.LoadRewardAd();
         }
@@ -175,7 +176,7 @@ public class SDKManager : Singleton<SDKManager>
         {
             Debug.Log(string.Format("ADSDK - 奖励发放有效-{2}-{0}-{1}", rewardVerify, rewardAmount, rewardName));
             // This only sets the flag. The success callback waits for OnAdClose.
-            Instance.rewardVerify = true;
+            Instance.rewardVerify = rewardVerify;
             Instance.TalkingDataGAOnEvent(ADRewardVerify, Instance.talkingDataDic, Instance.talkingDataKey);
         }
     }

@@ -47,6 +47,7 @@ public class UIAddCountLabel : Utility.SingletonMonoBehaviour<UIAddCountLabel>
             label.text = "+" + currCount;
             if (t >= maxt)
             {
+                currCount = end;
                 label.text = "+" + end;
                 break;
             }

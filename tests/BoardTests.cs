@@ -64,6 +64,8 @@ public class BoardTests : GameTest
     [Fact]
     public void ClickClearsOnlyTheConnectedSameTypeGroup()
     {
+        // A controller of an earlier scene, destroyed since: the new scene's takes its id.
+        Object.Destroy(new GameObject("old").AddComponent<RandomMoveControler>().gameObject);
         OpenBoard(d => d.boxList.AddRange(new[] { Tile(BoxType.Wood, 0, 0), Tile(BoxType.Wood, 0, 1), Tile(BoxType.Wood, 1, 0),
             Tile(BoxType.Fire, 1, 1), Tile(BoxType.Water, 2, 0), Tile(BoxType.Wood, 2, 1) }));
         Click(At(0, 1).gameObject, 3);
@@ -149,6 +151,15 @@ public class BoardTests : GameTest
         Assert.Empty(Tiles());
         Assert.Equal(new[] { 1, 4, 1, 1, 2 }, Shown5(Map + "PropertiesPanel/grid/"));
         Assert.Contains("元素认知提升：火 3↑  水 1↑  ", Story());
+        // Two animated refreshes with a talent change between them keep the player's talents.
+        PropertiesPanel props = BoxMapManager.Instance.propertiesPanel;
+        props.RefreshTalent(true);
+        Wait(1);
+        Player.talents[0] = 9;
+        props.RefreshTalent(true);
+        Wait(1);
+        Assert.Equal(new[] { 9, 4, 1, 1, 2 }, Player.talents);
+        Assert.Equal(new[] { 9, 4, 1, 1, 2 }, Shown5(Map + "PropertiesPanel/grid/"));
     }
 
     [Fact]
@@ -251,6 +262,7 @@ public class BoardTests : GameTest
     [Fact]
     public void GodhoodIsRecordedAtLevelTwelve()
     {
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
         OpenBoard(d =>
         {
             d.playerEntity.level = 11;
@@ -267,6 +279,8 @@ public class BoardTests : GameTest
         SavePlayerData run = Utility.PlayerPrefsHelper.GetSafetyListKey<SavePlayerData>("600").Single();
         Assert.Equal(124UL, run.gametime);
         Assert.Equal(new[] { 3, 1, 1, 1, 1 }, run.talents);
+        Assert.Equal(1f, run.versionId);
+        System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
         Click(Map + "tapArea");
         Assert.Equal(124UL, Player.passTime);
         Click(Map + "backBtn");

@@ -40,6 +40,8 @@ public class EquipmentTests : GameTest
 
         Click(At(1, 0).gameObject);
         Assert.False(Shown(Equip + "newEquip/guide"));
+        Drag(CellOf(b, 0, 0), null);
+        Assert.Equal(Vector3.zero, CellOf(b, 0, 0).transform.parent.localPosition);
         Drag(CellOf(b, 0, 0), CellOf(a, 1, 0));
         Assert.Equal(new Vector2Int(2, 0), Player.equipmentControler.equipments.Single().point);
         Assert.Equal(Vector3.zero, CellOf(b, 0, 0).transform.parent.localPosition);

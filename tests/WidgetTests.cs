@@ -171,6 +171,9 @@ public class WidgetTests : GameTest
         Wait(0.5f);
         Assert.Equal(new[] { 0.25f, 0.75f, 0f }, chart.rounds.Select(r => r.currTexture.fillAmount));
         Assert.Equal(Quaternion.Euler(new Vector3(0, 0, 90)), chart.rounds[1].transform.localRotation);
+        chart.Refresh(new List<int> { 0, 0, 0 });
+        Wait(0.6f);
+        Assert.Equal(new[] { 0f, 0f, 0f }, chart.rounds.Select(r => r.currTexture.fillAmount));
         stars.count = 3;
         Assert.Equal(3, stars.GetComponentsInChildren<UISprite>().Length);
         stars.count = 0;
