@@ -165,7 +165,7 @@ public class LoadResourceTask : AssetLoadTaskBasck
             // GameObjects and ScriptableObjects are instantiated; other assets pass through as the
             // bundle's object. When multiPrefabInstances is false, later callbacks reuse the first
             // instance; when it is true, each callback gets its own copy.
-            if (goAsset.GetType() == typeof(GameObject) || goAsset as ScriptableObject)
+            if (goAsset != null && (goAsset.GetType() == typeof(GameObject) || goAsset as ScriptableObject))
             {
                 if (instanceObject != null && !multiPrefabInstances)
                     newGo = instanceObject;
@@ -175,13 +175,15 @@ public class LoadResourceTask : AssetLoadTaskBasck
                     instanceObject = newGo;
                }
             }
-            // Replaces the "(Clone)" suffix. An asset that is not copied is renamed itself.
-            newGo.name = assetName;
+            // Replaces the "(Clone)" suffix. An asset that is not copied is renamed itself; a missing
+            // asset reaches the callback as null.
+            if (newGo != null)
+                newGo.name = assetName;
             callBack(newGo, userData);
         }
         catch (Exception ex)
         {
-            LogManager.Instance.LogError(goAsset.GetType() + "_" + assetName + "_" + ex.ToString());
+            LogManager.Instance.LogError((goAsset != null ? goAsset.GetType().ToString() : "null") + "_" + assetName + "_" + ex.ToString());
         }
     }
 

@@ -124,7 +124,7 @@ public class FrameworkTests : GameTest
     {
         string sa = Path.Combine(temp, "data", "StreamingAssets", "Android");
         foreach (string dir in new[] { "Android", "tex", "base", "scenes" }) Directory.CreateDirectory(Path.Combine(sa, dir));
-        File.WriteAllText(Path.Combine(sa, "assetconfig.text"), "{\"assetsList\":[{\"name\":\"icon.png\",\"bundle\":\"tex\"},{\"name\":\"0000.png\",\"bundle\":\"base\"},{\"name\":\"main.unity\",\"bundle\":\"scenes\"}]}");
+        File.WriteAllText(Path.Combine(sa, "assetconfig.text"), "{\"assetsList\":[{\"name\":\"icon.png\",\"bundle\":\"tex\"},{\"name\":\"0000.png\",\"bundle\":\"base\"},{\"name\":\"gone.png\",\"bundle\":\"tex\"},{\"name\":\"main.unity\",\"bundle\":\"scenes\"}]}");
         File.WriteAllText(Path.Combine(sa, "Android", "AssetBundleManifest"), "{\"tex\":[\"base\"],\"base\":[],\"scenes\":[\"base\"]}");
         File.WriteAllBytes(Path.Combine(sa, "tex", "icon.png"), new byte[24]);
         File.WriteAllBytes(Path.Combine(sa, "base", "0000.png"), new byte[24]);
@@ -158,6 +158,12 @@ public class FrameworkTests : GameTest
         Assert.True(loaded);
         Assert.Empty(m.m_currLoadScene);
         Assert.False(m.m_currLoadBundle.ContainsKey("base") || m.m_currLoadBundle.ContainsKey("scenes"));
+        // A listed asset missing from its bundle reaches every callback as null (the task logs it once).
+        got.Clear();
+        for (int i = 0; i < 2; i++) m.AddAssetTask("gone.png", (o, d) => got.Add(o));
+        Assert.Equal(new UnityEngine.Object[] { null, null }, got);
+        Assert.Contains("no callbacks", Assert.Single(errors));
+        errors.Clear();
     }
 
     [Fact]
