@@ -44,9 +44,9 @@ public class SceneLoad : AssetLoadTaskBasck
 
     IEnumerator LoadScene()
     {
-        // Scene names carry no ".unity" extension. The load is not awaited: End and the callback
-        // follow one frame plus UnloadUnusedAssets.
-        SceneManager.LoadSceneAsync(assetName.Replace(".unity", ""), LoadSceneMode.Single);
+        // Scene names carry no ".unity" extension. End and the callback follow the finished load,
+        // one more frame and UnloadUnusedAssets.
+        yield return SceneManager.LoadSceneAsync(assetName.Replace(".unity", ""), LoadSceneMode.Single);
         
         yield return null;
         yield return Resources.UnloadUnusedAssets();
