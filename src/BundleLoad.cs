@@ -36,6 +36,9 @@ public class BundleLoad : AssetLoadTaskBasck
 
     protected override void StartLoad()
     {
+        // Released while it waited for its dependencies: nothing is left to load for.
+        if (loadState == LoadState.Disposed)
+            return;
         loadState = LoadState.Load;
         AssetBundleLoadManager.Instance.StartCoroutine(LoadBudnel());
     }
@@ -52,6 +55,13 @@ public class BundleLoad : AssetLoadTaskBasck
         {
             progress = bundleReq.progress;
             yield return null;
+        }
+        // Released during the load: the bundle is unloaded at once and nobody is called.
+        if (loadState == LoadState.Disposed)
+        {
+            if (bundleReq.assetBundle != null)
+                bundleReq.assetBundle.Unload(false);
+            yield break;
         }
         // A failed load leaves currBundle null, but the state still becomes End and the callbacks
         // still run.
