@@ -51,16 +51,22 @@ public class XMLNode : Hashtable
             }
             if (i < paths.Length - 1)
             {
+                if (subObject is XMLNode)
+                {
+                    curNode = (XMLNode)subObject;
+                    continue;
+                }
 
                 string errPath = "";
                 for (int k = 0; k <= i; k++)
                 {
                     errPath = errPath + ">" + paths[k];
                 }
+                UnityEngine.Debug.LogWarning("XML path " + path + " stops at " + errPath);
 
             }
-            // Returns at the first segment that is not a list; any later segments are ignored and
-            // a missing key gives null.
+            // Returns at the first segment that is neither a list nor a node; any later segments
+            // are ignored and a missing key gives null.
             return subObject;
         }
         // A path ending on a list returns the list; ending on an index returns that node.

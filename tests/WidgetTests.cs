@@ -270,7 +270,9 @@ public class WidgetTests : GameTest
         Assert.Equal(2, items.Push(first) + items.Push(second) - 1);
         root["items"] = items;
         root["title"] = "t";
+        root["first"] = first;
         Assert.Equal("t", root.GetValue("title"));
+        Assert.Equal("a", root.GetValue("first>name"));
         Assert.Same(items, root.GetNodeList("items"));
         Assert.Same(second, root.GetNode("items>1"));
         Assert.Equal("a", root.GetValue("items>0>name"));
