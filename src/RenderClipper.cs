@@ -99,9 +99,9 @@ public class RenderClipper : MonoBehaviour
         {
             Material mat = renderers[i].material;
 
-            // Relies on renderer count and order matching the last Refresh, since mats is indexed
-            // alongside renderers.
-            if (mats[i] == null)
+            // Only renderers whose material the last Refresh prepared are clipped; one added since
+            // waits for the next Refresh.
+            if (!mats.Contains(mat))
                 continue;
 
             renderers[i].material.SetVector("_Area", renderBound);

@@ -330,6 +330,7 @@ public class WidgetTests : GameTest
         Vector4 area = mesh.material.GetVector("_Area");
         Assert.Equal(-400f / 720, area.x, 4);
         Assert.Equal(150f / 360, area.w, 4);
+        Make<MeshRenderer>("late", clip.transform).sharedMaterial = new Material();
         panel.transform.localPosition = new Vector3(0.5f, 0);
         Wait(0.1f);
         Assert.Equal(0.5f - 400f / 720, mesh.material.GetVector("_Area").x, 4);
