@@ -18,7 +18,8 @@ public class PolygonDrawer : MonoBehaviour
     }
 
     /// <summary>
-    /// Rebuilds every frame so moved markers show at once. Each call creates a new Mesh.
+    /// Rebuilds every frame so moved markers show at once. Each call creates a new Mesh and
+    /// destroys the one it replaces.
     /// </summary>
     void Update()
     {
@@ -50,6 +51,8 @@ public class PolygonDrawer : MonoBehaviour
         if(mFilter == null){
             mFilter = gameObject.GetOrAddComponent<MeshFilter>();
         }
+        if (mFilter.mesh != null)
+            Destroy(mFilter.mesh);
         mFilter.mesh = mesh;
 
     }

@@ -258,6 +258,8 @@ public class WidgetTests : GameTest
         Assert.Equal(6, mesh.vertices.Length);
         Assert.Equal(3f, Area(l, mesh.triangles), 3);
         Assert.NotNull(drawer.GetComponent<MeshRenderer>().material);
+        Wait(0.1f);
+        Assert.False(mesh);
     }
 
     [Fact]
