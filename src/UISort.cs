@@ -22,7 +22,7 @@ public class UISort : MonoBehaviour
     {
         if (wiget == null || wiget.drawCall == null )
             return;
-        if (lasetSortingOrder == wiget.drawCall.sortingOrder)
+        if (lasetSortingOrder == wiget.drawCall.sortingOrder && rend.material.renderQueue == wiget.drawCall.renderQueue + 2)
             return;
         rend.sortingOrder = wiget.drawCall.sortingOrder;
         lasetSortingOrder = rend.sortingOrder;
