@@ -61,6 +61,11 @@ public class AudioManager : SingletonMonoBehaviour<AudioManager>
 
     public void CloseAllAudio()
     {
+        for (int i = 0; i < aps.Count; i++)
+        {
+            aps[i].StopClip();
+            aps[i].DeleAudio();
+        }
         aps.Clear();
     }
 
