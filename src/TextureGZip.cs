@@ -43,15 +43,21 @@ public class TextureGZip : SingletonMonoBehaviour<TextureGZip>
 
     public void Close() {
         isUpdate = false;
-        gzipBuffer.Clear();
-        unityGzipCallBack.Clear();
+        lock (gzipBuffer)
+        {
+            gzipBuffer.Clear();
+        }
+        lock (unityGzipCallBack)
+        {
+            unityGzipCallBack.Clear();
+        }
         thre = null;
 
     }
 
     /// <summary>
     /// The thread starts on the first AddGZIPTexture2D call and exits after its current pass once
-    /// Close clears isUpdate.
+    /// Close clears isUpdate or a newer thread has replaced it.
     /// </summary>
     void InitTh() {
         isUpdate = true;
@@ -117,7 +123,7 @@ public class TextureGZip : SingletonMonoBehaviour<TextureGZip>
 
     void  ThreadUpdate()
     {
-        while (isUpdate)
+        while (isUpdate && thre == Thread.CurrentThread)
         {
             try
             {
@@ -226,7 +232,7 @@ public class TextureGZip : SingletonMonoBehaviour<TextureGZip>
                     // averaged pairwise, so a, b, c become ((a+b)/2+c)/2.
                     if (lastColor.a == 0)
                     {
-                        lastColor += resSize;
+                        lastColor = resSize;
                     }
                     else
                     {
