@@ -127,7 +127,8 @@ public class CALVITRAParticleSystemPoolObject : MonoBehaviourPoolBasic
             Particles[i].Clear(true);
             Particles[i].Play(true);
         }
-        // Added on every activation. OnDurationUp removes it through CloseData before recycling.
+        // Added on every activation. OnDurationUp (before recycling) and DestroyObj remove it
+        // through CloseData.
         StaticUpdater.Instance.AddRenderUpdateCallBack(UpdatePool);
     }
 
@@ -205,6 +206,7 @@ public class CALVITRAParticleSystemPoolObject : MonoBehaviourPoolBasic
             return;
         }
 
+        CloseData();
         DeletTime();
 
         Destroy(gameObject);
