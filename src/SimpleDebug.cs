@@ -19,7 +19,7 @@ public class SimpleDebug
     {
         if (isEnable == false)
             return;
-        Debug.Log(msg);
+        Debug.Log(string.Format(msg, data));
     }
 
 

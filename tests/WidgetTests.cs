@@ -315,7 +315,7 @@ public class WidgetTests : GameTest
         string[] lines = log.label.text.TrimEnd('\n').Split('\n');
         Assert.Equal(10, lines.Length);
         Assert.Equal("line3: Log", lines[0]);
-        Assert.Equal("simple {0}: Log", lines[9]);
+        Assert.Equal("simple 1: Log", lines[9]);
     }
 
     [Fact]
