@@ -61,7 +61,7 @@ public class TrailRendererObj : MonoBehaviourPoolBasic
             while (true)
             {
                 time += Time.deltaTime;
-                this.myTran.localPosition = (end - start) * (time / moveTime) + start;
+                this.myTran.localPosition = (end - start) * Mathf.Clamp01(time / moveTime) + start;
                 if (time >= moveTime)
                     break;
                 yield return 0;
