@@ -123,10 +123,12 @@ public class AssetBundleLoadManager : SingletonMonoBehaviour<AssetBundleLoadMana
             {
                 Debug.LogError( Application.streamingAssetsPath + "m_assetConfigName文件不存在" + m_assetConfigName);
                 Debug.LogError(loader.error);
+                loader.Dispose();
                 yield break;
             }
 
             LoadPackedInfo(loader.text, callBack);
+            loader.Dispose();
 
         }
     }

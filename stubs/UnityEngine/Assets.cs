@@ -18,6 +18,7 @@ namespace UnityEngine
         public string text { get; }
         public string error { get; }
         public bool isDone => true;
+        public void Dispose() { }
     }
 
     public class ScriptableObject : Object
