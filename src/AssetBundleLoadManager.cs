@@ -64,7 +64,7 @@ public class AssetBundleLoadManager : SingletonMonoBehaviour<AssetBundleLoadMana
         LoadAssetConfig(null);
         LoadManifest();
         // UpdateBundle is registered again on every call.
-        Singleton<StaticUpdater>.Instance.AddRenderUpdateCallBack(UpdateBundle);
+        StaticUpdater.Instance.AddRenderUpdateCallBack(UpdateBundle);
     }
 
     private Action loadEndCallBack;

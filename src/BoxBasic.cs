@@ -301,7 +301,7 @@ public class BoxBasic : MonoBehaviourPoolBasic
         TweenAlpha tweena = GetComponent<TweenAlpha>();
         tweena.ResetToBeginning();
         tweena.enabled = false;
-        Singleton<ObjectPoolManager>.Instance.Recycle(this);
+        ObjectPoolManager.Instance.Recycle(this);
     }
 
     public void OnClick()

@@ -447,10 +447,10 @@ public class BoxMapManager : SingletonMonoBehaviour<BoxMapManager>
             case BoxType.Becharge:
                 break;
             case BoxType.AD:
-                SingletonMonoBehaviour<PopupPanel>.Instance.ShowPopupMassage("天道出现的巨大缝隙。\n观看一段广告能够迅速感悟大量法则\n(3个蓝色以上品质的法则)",
+                PopupPanel.Instance.ShowPopupMassage("天道出现的巨大缝隙。\n观看一段广告能够迅速感悟大量法则\n(3个蓝色以上品质的法则)",
                     () =>
                     {
-                        Utility.Singleton<SDKManager>.Instance.ShowRewardAd(() =>
+                        SDKManager.Instance.ShowRewardAd(() =>
                         {
                             List<BoxBasic> boxs = GetAllNormalTypeBoxUIObj();
                             RemoveListBox(boxs, null, BoxType.Null);
@@ -473,7 +473,7 @@ public class BoxMapManager : SingletonMonoBehaviour<BoxMapManager>
                     () =>
                     {
                         RemoveOneBox(tap);
-                        SingletonMonoBehaviour<PopupPanel>.Instance.ShowPopup("天道缝隙闭合了");
+                        PopupPanel.Instance.ShowPopup("天道缝隙闭合了");
                     }, "确定", "取消");
                 break;
         }
@@ -759,7 +759,7 @@ public class BoxMapManager : SingletonMonoBehaviour<BoxMapManager>
     {
         PlayerDateConfig.currData.Save();
         ClosePanel();
-        SingletonMonoBehaviour<StartPanel>.Instance.OpenPanel();
+        StartPanel.Instance.OpenPanel();
     }
 
 
@@ -845,13 +845,13 @@ public class BoxMapManager : SingletonMonoBehaviour<BoxMapManager>
         if (PlayerBasicData.instance.adShowTotal >= ADONLUCK_1 && !PlayerBasicData.instance.ADAward1)
         {
             PlayerBasicData.instance.ADAward1 = true;
-            SingletonMonoBehaviour<PopupPanel>.Instance.ShowPopupMassage("为了感谢您对游戏的支持\n我为您偷偷制作了一个一键清除低级地图（紫色以下）的快捷键\n请查收~",null,null,"确定","取消");
+            PopupPanel.Instance.ShowPopupMassage("为了感谢您对游戏的支持\n我为您偷偷制作了一个一键清除低级地图（紫色以下）的快捷键\n请查收~",null,null,"确定","取消");
             RefreshADAwardLetter();
         }
         else if (PlayerBasicData.instance.adShowTotal >= ADONLUCK_2 && !PlayerBasicData.instance.ADAward2)
         {
             PlayerBasicData.instance.ADAward2 = true;
-            SingletonMonoBehaviour<PopupPanel>.Instance.ShowPopupMassage("为了感谢您对游戏的大力支持！\n我又为您偷偷制作了一个自动按钮\n请查收~", null, null, "确定", "取消");
+            PopupPanel.Instance.ShowPopupMassage("为了感谢您对游戏的大力支持！\n我又为您偷偷制作了一个自动按钮\n请查收~", null, null, "确定", "取消");
             RefreshADAwardLetter();
         }
     }

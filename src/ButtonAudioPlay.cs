@@ -12,7 +12,7 @@ public class ButtonAudioPlay : MonoBehaviour
 	    // Adds to NGUI's click delegate, so other click handlers on this object still run.
 	    UIEventListener.Get(gameObject).onClick += go =>
 	    {
-	        Utility.SingletonMonoBehaviour<AudioManager>.Instance.PlayAudion(audioName);	      
+	        AudioManager.Instance.PlayAudion(audioName);	      
 	    };
 	}
 	

@@ -48,13 +48,13 @@ public class ChooseSaveUIObj : MonoBehaviour
             //初始化世界
             PlayerBasicData.instance.CleanWorld();
         }
-        SingletonMonoBehaviour<ChooseSavePanel>.Instance.ClosePanel();
-        SingletonMonoBehaviour<StartPanel>.Instance.OnClick_Continu();
+        ChooseSavePanel.Instance.ClosePanel();
+        StartPanel.Instance.OnClick_Continu();
     }
 
     public void Click_Destory()
     {
-        SingletonMonoBehaviour<PopupPanel>.Instance.ShowPopupMassage(
+        PopupPanel.Instance.ShowPopupMassage(
             "删除存档将永远消失"
             , () => { PlayerBasicData.instance.ResetGameTime(index); InitObj(index); }
             , () => { }

@@ -57,7 +57,7 @@ public class CurrElixirPanel : MonoBehaviour
                 RandomMoveControler.map[talents[h]].ShowAnimation(
                     counts[i],
                     item.boxes[h].transform.position,
-                    SingletonMonoBehaviour<BoxMapManager>.Instance.propertiesPanel.boxes[talents[h]-1].transform,
+                    BoxMapManager.Instance.propertiesPanel.boxes[talents[h]-1].transform,
                     () => {},
                     ""
                     );

@@ -77,11 +77,11 @@ public class ElixirUIObj : MonoBehaviour
     public void On_SelectClick()
     {
         // Clicks are ignored unless the new-elixir panel is holding an elixir to place.
-        if (SingletonMonoBehaviour<NewElixirPanel>.Instance.elixir == null)
+        if (NewElixirPanel.Instance.elixir == null)
         {
             return;
         }
 
-        SingletonMonoBehaviour<NewElixirPanel>.Instance.SelectElixir(this);
+        NewElixirPanel.Instance.SelectElixir(this);
     }
 }

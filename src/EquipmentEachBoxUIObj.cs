@@ -116,7 +116,7 @@ public class EquipmentEachBoxUIObj : MonoBehaviourPoolBasic
                     break;
             }
 
-            SingletonMonoBehaviour<BoxMapManager>.Instance.equipmentEachEffectPanel.OpenPanel(spriteName, EquipmentEachBox.GetEffectDes(info.effectType, info.boxType));
+            BoxMapManager.Instance.equipmentEachEffectPanel.OpenPanel(spriteName, EquipmentEachBox.GetEffectDes(info.effectType, info.boxType));
         }
     }
 

@@ -58,7 +58,7 @@ public class EquipmentEachDragControler : UIDragDropItem
         if (component2 != null) component2.enabled = false;
         NGUITools.MarkParentAsChanged(mTrans.gameObject);
         if (mTable != null) mTable.repositionNow = true;
-        SingletonMonoBehaviour<AudioManager>.Instance.PlayAudion("dragEquipment");
+        AudioManager.Instance.PlayAudion("dragEquipment");
     }
 
     protected override void OnDragDropRelease(GameObject surface)
@@ -147,9 +147,9 @@ public class EquipmentEachDragControler : UIDragDropItem
         }
         else
         {
-            SingletonMonoBehaviour<BoxMapManager>.Instance.equipmentPanel.SetObjToPoint(equipmentObj, isbag);
+            BoxMapManager.Instance.equipmentPanel.SetObjToPoint(equipmentObj, isbag);
         }
-        SingletonMonoBehaviour<AudioManager>.Instance.PlayAudion("dragEquipment");
+        AudioManager.Instance.PlayAudion("dragEquipment");
         NGUITools.MarkParentAsChanged(equipmentObj.gameObject);
     }
 
@@ -160,8 +160,8 @@ public class EquipmentEachDragControler : UIDragDropItem
         {
             isdestory = false;
             PlayerEntity.instanse.equipmentControler.RemoveEquip(equipment);
-            Singleton<ObjectPoolManager>.Instance.Recycle(equipmentObj);
-            SingletonMonoBehaviour<BoxMapManager>.Instance.equipmentPanel.JugNewEquipmentDistory(equipment);
+            ObjectPoolManager.Instance.Recycle(equipmentObj);
+            BoxMapManager.Instance.equipmentPanel.JugNewEquipmentDistory(equipment);
         }
     }
 

@@ -53,16 +53,16 @@ public class EquipmentPanel : MonoBehaviour
     {
         // Sends all pooled piece objects dormant before rebuilding them from the controller's
         // lists.
-        Singleton<ObjectPoolManager>.Instance.DormantPool(equipObj.name);
+        ObjectPoolManager.Instance.DormantPool(equipObj.name);
         for (int i = 0; i < equipCtrl.equipments.Count; i++)
         {
-            var br = (EquipmentUIObj)Singleton<ObjectPoolManager>.Instance.Acquire(equipObj, equipGrid.transform);
+            var br = (EquipmentUIObj)ObjectPoolManager.Instance.Acquire(equipObj, equipGrid.transform);
             br.InitObj(equipCtrl.equipments[i]);
             SetObjToPoint(br, false);
         }
         for (int i = 0; i < equipCtrl.bagEquipments.Count; i++)
         {
-            var br = (EquipmentUIObj)Singleton<ObjectPoolManager>.Instance.Acquire(equipObj, bagGrid.transform);
+            var br = (EquipmentUIObj)ObjectPoolManager.Instance.Acquire(equipObj, bagGrid.transform);
             br.InitObj(equipCtrl.bagEquipments[i]);
             SetObjToPoint(br, true);
         }
@@ -71,14 +71,14 @@ public class EquipmentPanel : MonoBehaviour
     public GameObject guideOBJ;
     public void OpenNewEquipmentPanel(Equipment equipment, System.Action callback)
     {
-        SingletonMonoBehaviour<BoxMapManager>.Instance.stopAuto = true;
+        BoxMapManager.Instance.stopAuto = true;
         // The guide shows only when nothing is equipped and the bag is empty.
         guideOBJ.SetActive(PlayerEntity.instanse.equipmentControler.equipments.Count == 0 && PlayerEntity.instanse.equipmentControler.bagEquipments.Count==0);
         this.callback = callback;
         newEquip = equipment;
         newequipPanel.gameObject.SetActive(true);
         equipPoint.gameObject.SetActive(true);
-        var obj = (EquipmentUIObj)Singleton<ObjectPoolManager>.Instance.Acquire(equipObj, equipPoint.transform);
+        var obj = (EquipmentUIObj)ObjectPoolManager.Instance.Acquire(equipObj, equipPoint.transform);
         obj.InitObj(equipment);
         obj.transform.localPosition = Vector3.zero;
         equipPoint.Play(true);
@@ -103,12 +103,12 @@ public class EquipmentPanel : MonoBehaviour
 
     public void CloseNewEquipmentPanel()
     {
-        SingletonMonoBehaviour<BoxMapManager>.Instance.stopAuto = false;
+        BoxMapManager.Instance.stopAuto = false;
         // A new piece still pending here has not been placed, so it is recycled and the callback
         // is skipped; the callback runs only after it was placed or discarded.
         if (newEquip != null)
         {
-            Singleton<ObjectPoolManager>.Instance.Recycle(equipobj);
+            ObjectPoolManager.Instance.Recycle(equipobj);
             newEquip = null;
         }
         else
@@ -157,14 +157,14 @@ public class EquipmentPanel : MonoBehaviour
     public void BagStageChange_Click()
     {
         BagStageChange(!isOpen);
-        SingletonMonoBehaviour<AudioManager>.Instance.PlayAudion("ui_open");
+        AudioManager.Instance.PlayAudion("ui_open");
     }
 
     public void OnClick_Destory()
     {
         if (newEquip != null)//目前只有新装备需要销毁捏
         {
-            Singleton<ObjectPoolManager>.Instance.Recycle(equipobj);
+            ObjectPoolManager.Instance.Recycle(equipobj);
             newEquip = null;
         }
         CloseNewEquipmentPanel();

@@ -16,7 +16,7 @@ public class EquipmentUIObj : MonoBehaviourPoolBasic
         RemoveObjs();
         for (int i = 0; i < info.list.Count; i++)
         {
-            var obj = (EquipmentEachBoxUIObj)Singleton<ObjectPoolManager>.Instance.Acquire(eachBoxObj, transform);
+            var obj = (EquipmentEachBoxUIObj)ObjectPoolManager.Instance.Acquire(eachBoxObj, transform);
             obj.Init(info.list[i]);
             // The numbers 103 and 105 are the per-cell spacing for x and y.
             obj.transform.localPosition = new Vector3(103 * info.list[i].pointVec2.x, 105 * info.list[i].pointVec2.y);
@@ -27,7 +27,7 @@ public class EquipmentUIObj : MonoBehaviourPoolBasic
     {
         foreach (var item in objs)
         {
-            Singleton<ObjectPoolManager>.Instance.Recycle(item);
+            ObjectPoolManager.Instance.Recycle(item);
         }
         objs.Clear();
     }

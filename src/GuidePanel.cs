@@ -35,10 +35,10 @@ public class GuidePanel : MonoBehaviour
             switch (index)
             {
                 case 0:
-                    Singleton<EventManager>.Instance.AddEventListener(EventID.TimePass, Guide0);
+                    EventManager.Instance.AddEventListener(EventID.TimePass, Guide0);
                     break;
                 case 1:
-                    Singleton<EventManager>.Instance.AddEventListener(EventID.BoxCollect, Guide1);
+                    EventManager.Instance.AddEventListener(EventID.BoxCollect, Guide1);
                     break;
             }
         }
@@ -51,11 +51,11 @@ public class GuidePanel : MonoBehaviour
         {
             case 0:
                 objs[0].gameObject.SetActive(false);
-                Singleton<EventManager>.Instance.RemoveEventListener(EventID.TimePass, Guide0);
+                EventManager.Instance.RemoveEventListener(EventID.TimePass, Guide0);
                 break;
             case 1:
                 objs[1].gameObject.SetActive(false);
-                Singleton<EventManager>.Instance.RemoveEventListener(EventID.BoxCollect, Guide1);
+                EventManager.Instance.RemoveEventListener(EventID.BoxCollect, Guide1);
                 break;
         }
     }

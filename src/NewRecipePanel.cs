@@ -45,7 +45,7 @@ public class NewRecipePanel : MonoBehaviour
     public void Use_Click()
     {
         // RecipeAlter is sent before the panel closes and before the callback runs.
-        Utility.Singleton<Utility.EventManager>.Instance.DispatchEvent(EventID.RecipeAlter);
+        Utility.EventManager.Instance.DispatchEvent(EventID.RecipeAlter);
         ClosePanel();
         callback();
     }

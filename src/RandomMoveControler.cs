@@ -79,11 +79,11 @@ public class RandomMoveControler : MonoBehaviour {
 		 {
 			 // These coroutines are started on the StaticUpdater instance rather than on this
 			 // component.
-			 Utility.Singleton<StaticUpdater>.Instance.StartCoroutine(BoomMove(star ,endPoint , action));
+			 StaticUpdater.Instance.StartCoroutine(BoomMove(star ,endPoint , action));
 		 }
 		 else
 		 {
-			 Utility.Singleton<StaticUpdater>.Instance.StartCoroutine(StartMove(star ,endPoint , action));
+			 StaticUpdater.Instance.StartCoroutine(StartMove(star ,endPoint , action));
 		 }
 	}
 
@@ -136,7 +136,7 @@ public class RandomMoveControler : MonoBehaviour {
         } while (currTime < maxTime);
 
         // The fly phase starts from wherever the burst stopped.
-        Utility.Singleton<StaticUpdater>.Instance.StartCoroutine(StartMove(obj, endPoint, action));
+        StaticUpdater.Instance.StartCoroutine(StartMove(obj, endPoint, action));
     }
 
 

@@ -11,17 +11,17 @@ public class TestAudion : MonoBehaviour
 	void OnGUI () {
 		if (GUILayout.Button("A1"))
 		{
-			  SingletonMonoBehaviour<AudioManager>.Instance.PlayAudion("area_occupy");
+			  AudioManager.Instance.PlayAudion("area_occupy");
 		}
 
 		if (GUILayout.Button("A2"))
 		{
-			  SingletonMonoBehaviour<AudioManager>.Instance.PlayAudion("area_unlock",true);
+			  AudioManager.Instance.PlayAudion("area_unlock",true);
 		}
 		
 		if (GUILayout.Button("A3"))
 		{
-			  SingletonMonoBehaviour<AudioManager>.Instance.PlayAudion("building_bar");
+			  AudioManager.Instance.PlayAudion("building_bar");
 		}
 	}
 }

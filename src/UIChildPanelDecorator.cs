@@ -10,7 +10,7 @@ public class UIChildPanelDecorator : UIPanelDecorator
   public void OpenPanel(bool isShowBlackBG= false)
     {
 
-        SingletonMonoBehaviour<UIManager>.Instance.SetPanelOpenType(this, PanelOpenType.PopUp, isShowBlackBG);
+        UIManager.Instance.SetPanelOpenType(this, PanelOpenType.PopUp, isShowBlackBG);
         OpenUIPanel();
     }
 
@@ -24,7 +24,7 @@ public class UIChildPanelDecorator : UIPanelDecorator
     public void ClosePanel()
     {
 
-        SingletonMonoBehaviour<UIManager>.Instance.HidePanel(this,  PanelHideType.Hide);
+        UIManager.Instance.HidePanel(this,  PanelHideType.Hide);
         CloseUIPanel();
     }
     protected virtual void CloseUIPanel()
