@@ -12,9 +12,9 @@ public class AndDebug  : SingletonMonoBehaviour<AndDebug> {
 	void Awake()
     {   
         // Every Unity log message is copied into the on-screen label together with its log type.
-        Application.logMessageReceived += new Application.LogCallback( (condition, stackTrace, type) => {
-          Log(condition + ": " + type.ToString()); 
-        });
+        Application.logMessageReceived += (condition, stackTrace, type) => {
+          Log(condition + ": " + type); 
+        };
     }
 
     public static void Log(string adstr)

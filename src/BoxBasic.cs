@@ -100,8 +100,7 @@ public class BoxBasic : MonoBehaviourPoolBasic
         {
             for (int j = 0; j < BoxMapManager.Instance.maplist[i].Count; j++)
             {
-                // Compare as UnityEngine.Object so Unity's equality is used.
-                if ((Object)BoxMapManager.Instance.maplist[i][j] == (Object)this)
+                if (BoxMapManager.Instance.maplist[i][j] == this)
                 {
                     
                     x = i;
@@ -137,13 +136,13 @@ public class BoxBasic : MonoBehaviourPoolBasic
             // second, tinted below with the icon colour.
             if ((int)type <= 5 || type == BoxType.AD)
             {
-                bg1.gameObject.SetActive(true);
-                bg2.gameObject.SetActive(false);
+                bg1.SetActive(true);
+                bg2.SetActive(false);
             }
             else
             {
-                bg1.gameObject.SetActive(false);
-                bg2.gameObject.SetActive(true);
+                bg1.SetActive(false);
+                bg2.SetActive(true);
 
             }
             // The effect starts hidden and is switched on only for rarity or place level above 3,

@@ -699,7 +699,7 @@ public class BoxMapManager : SingletonMonoBehaviour<BoxMapManager>
         {
             for (int j = 0; j < maplist[i].Count; j++)
             {
-                if ((int)maplist[i][j].type < (int)BoxType.TreeColorEnd)
+                if (maplist[i][j].type < BoxType.TreeColorEnd)
                 {
                     nl.Add(maplist[i][j]);
                 }

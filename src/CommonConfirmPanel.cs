@@ -32,13 +32,13 @@ public class CommonConfirmPanel : MonoBehaviour
         this.confrimAction = confrimAction;
         this.quitAction = quitAction;
         this.gameObject.SetActive(true);
-        closeBtn.gameObject.SetActive(showClose);
+        closeBtn.SetActive(showClose);
         // Hidden only when consumeCount is exactly zero; negative values still show the cost row.
-        consumeObj.gameObject.SetActive(consumeCount == 0 ? false : true);
+        consumeObj.SetActive(consumeCount != 0);
         // Text is set even while hidden, e.g. 3 gives "X3".
         consumeLabel.text = "X" + consumeCount;
         desLabel.text = des;
-        showAd.gameObject.SetActive(isShowAd);
+        showAd.SetActive(isShowAd);
         // Runs even when the ad button is hidden, so PlayerDateConfig.currData must be set.
         RefreshAdCont();
         confrimLabel.text = confrim;

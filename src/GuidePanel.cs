@@ -31,7 +31,7 @@ public class GuidePanel : MonoBehaviour
         currIndex = index;
         if (index < objs.Count)
         {
-            objs[index].gameObject.SetActive(true);
+            objs[index].SetActive(true);
             switch (index)
             {
                 case 0:
@@ -50,11 +50,11 @@ public class GuidePanel : MonoBehaviour
         switch (index)
         {
             case 0:
-                objs[0].gameObject.SetActive(false);
+                objs[0].SetActive(false);
                 EventManager.Instance.RemoveEventListener(EventID.TimePass, Guide0);
                 break;
             case 1:
-                objs[1].gameObject.SetActive(false);
+                objs[1].SetActive(false);
                 EventManager.Instance.RemoveEventListener(EventID.BoxCollect, Guide1);
                 break;
         }

@@ -87,7 +87,7 @@ public class LuesPanel : MonoBehaviour
         for (int i = 0; i < objs.Count; i++)
         {
             oldValue[i] = objs[i].value;
-            doubleBtns[i].gameObject.SetActive(false);
+            doubleBtns[i].SetActive(false);
         }
         float t = 0;
         int allvalue = 0;
@@ -106,7 +106,7 @@ public class LuesPanel : MonoBehaviour
                     // can become 18, but 5 cannot.
                     if(!data.isDouble && objs[i].value > 5)
                     {
-                        doubleBtns[i].gameObject.SetActive(true);
+                        doubleBtns[i].SetActive(true);
                     }
                 }
                 oldmaxValue = allvalue;

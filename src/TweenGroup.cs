@@ -25,7 +25,7 @@ public class TweenGroup
         if (uiTween.gameObject.activeInHierarchy == false)
             return;
         EventDelegate eventDele = null;
-        eventDele = uiTween.AddOnFinished(new EventDelegate.Callback(() => {
+        eventDele = uiTween.AddOnFinished(() => {
             // The Contains check keeps a repeated finish from counting twice; oneShot detaches the
             // delegate after its first call.
             if (eventDelegate.Contains(eventDele))
@@ -39,7 +39,7 @@ public class TweenGroup
                 }
             }
 
-        }));
+        });
         eventDele.oneShot = true;
         eventDelegate.Add(eventDele);
 

@@ -29,7 +29,7 @@ public class UIStarsGridContorl : MonoBehaviour {
 
                 for (int i = 0; i < objs.Count; i++)
                 {
-                    objs[i].gameObject.SetActive(i < value);
+                    objs[i].SetActive(i < value);
                 }
                 grid.Reposition();
             }
