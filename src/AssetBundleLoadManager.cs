@@ -266,14 +266,13 @@ public class AssetBundleLoadManager : SingletonMonoBehaviour<AssetBundleLoadMana
     public SceneLoad AddSceneTask(string assetName, Action callBack)
     {
         Debug.Log(assetName);
-        SceneLoad assetTask;
-        assetTask = new SceneLoad();
+        SceneLoad sceneTask = new SceneLoad();
         // Scene tasks are never shared; each request gets its own.
         AssetInfo abInfo = assetToBundleDict[assetName];
-        assetTask.InitScene(abInfo, callBack);
-        m_currLoadScene.Add(assetTask);
+        sceneTask.InitScene(abInfo, callBack);
+        m_currLoadScene.Add(sceneTask);
 
-        return assetTask;
+        return sceneTask;
     }
 
     public void RemoveSceneTask(SceneLoad assetLoad)

@@ -51,13 +51,12 @@ public class CurrElixirPanel : MonoBehaviour
             var counts = curr.addCounts;
             for (int i = 0; i < talents.Count; i++)
             {
-                int h = i;
                 // Property boxes are indexed from zero while talent ids start at 1, hence
-                // talents[h]-1.
-                RandomMoveControler.map[talents[h]].ShowAnimation(
+                // talents[i]-1.
+                RandomMoveControler.map[talents[i]].ShowAnimation(
                     counts[i],
-                    item.boxes[h].transform.position,
-                    BoxMapManager.Instance.propertiesPanel.boxes[talents[h]-1].transform,
+                    item.boxes[i].transform.position,
+                    BoxMapManager.Instance.propertiesPanel.boxes[talents[i]-1].transform,
                     () => {},
                     ""
                     );
@@ -84,8 +83,7 @@ public class CurrElixirPanel : MonoBehaviour
         GetComponent<UIPanel>().depth = 6;
         for (int i = 0; i < elixirUiObjs.Count; i++)
         {
-            var c = elixirUiObjs[i];
-            c.StartSelect();
+            elixirUiObjs[i].StartSelect();
         }
     }
 

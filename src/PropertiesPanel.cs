@@ -52,11 +52,9 @@ public class PropertiesPanel : MonoBehaviour
         // TalentsMove.
         if (!imm)
         {
-            List<int> talents = new List<int>();
             for (int i = 0; i < boxes.Count; i++)
             {
-                talents.Add(player.GetTalent(i + 1));
-                boxes[i].value = talents[i];
+                boxes[i].value = player.GetTalent(i + 1);
             }
             return;
         }

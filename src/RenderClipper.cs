@@ -28,7 +28,6 @@ public class RenderClipper : MonoBehaviour
             uiroot = transform.GetComponentInParent<UIRoot>();
 
         mats.Clear();
-        renderers = null;
         renderers = GetComponentsInChildren<Renderer>(true);
         for (int i = 0; i < renderers.Length; i++)
         {
@@ -63,12 +62,11 @@ public class RenderClipper : MonoBehaviour
         pointArea.z = pcr.x + pcr.z / 2f;
         pointArea.w = pcr.y + pcr.w / 2f;
 
-        UIRoot uiRoot = uiroot;
-        Vector3 offsetPanel = targetPanel.transform.position - uiRoot.transform.position;
+        Vector3 offsetPanel = targetPanel.transform.position - uiroot.transform.position;
 
         // Turns UI pixels into world units, e.g. manualHeight 720 makes a 400-pixel-wide clip
         // about 1.11 world units wide.
-        float scale = 2f / uiRoot.manualHeight;
+        float scale = 2f / uiroot.manualHeight;
         Vector4 renderBound = new Vector4();
         renderBound.x = offsetPanel.x + pointArea.x * scale;
         renderBound.y = offsetPanel.y + pointArea.y * scale;

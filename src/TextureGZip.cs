@@ -128,7 +128,7 @@ public class TextureGZip : SingletonMonoBehaviour<TextureGZip>
             try
             {
 
-                TextureGZipBuffer[] buffers=null;
+                TextureGZipBuffer[] buffers;
 
                 // Takes a snapshot and clears it under the lock, so the lock is not held while
                 // resampling.

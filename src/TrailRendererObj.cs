@@ -12,8 +12,7 @@ public class TrailRendererObj : MonoBehaviourPoolBasic
 
     public void SetColor(int id)
     {
-        Color color = GlobleHelper.GetColor(id);
-        SetColor(color);
+        SetColor(GlobleHelper.GetColor(id));
     }
 
     public void SetColor(Color color)
@@ -48,7 +47,7 @@ public class TrailRendererObj : MonoBehaviourPoolBasic
 
     public IEnumerator Move(List<BoxType> types, List<Vector2Int> points,  int startCrossStep, System.Action endAction)
     {
-       Vector3 start = transform.localPosition;
+       Vector3 start;
 
         // Each segment is a straight line taking moveTime, and the colour switches to the point's
         // type on arrival. If startCrossStep is the last point, endAction fires at once.

@@ -85,9 +85,8 @@ public class XMLNodeList : ArrayList
 {
     public XMLNode Pop()
     {
-        XMLNode ret = null;
         // Throws on an empty list.
-        ret = (XMLNode)this[Count - 1];
+        XMLNode ret = (XMLNode)this[Count - 1];
         Remove(ret);
         return ret;
     }
