@@ -132,9 +132,9 @@ public class BoxBasic : MonoBehaviourPoolBasic
             sprite.color = GlobleHelper.GetBgColor((int)type);
             ysSpr.spriteName = "icon_ys" + (int)type;
             ysSpr.color = Color.white;
-            // Type values up to 5, and AD, use the first background. All other types use the
-            // second, tinted below with the icon colour.
-            if ((int)type <= 5 || type == BoxType.AD)
+            // Element types (below TreeColorEnd), and AD, use the first background. All other
+            // types use the second, tinted below with the icon colour.
+            if (type < BoxType.TreeColorEnd || type == BoxType.AD)
             {
                 bg1.SetActive(true);
                 bg2.SetActive(false);

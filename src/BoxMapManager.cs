@@ -332,13 +332,12 @@ public class BoxMapManager : SingletonMonoBehaviour<BoxMapManager>
     {
         int x = 0;
 
-        // Column weights are (5 - tiles in column) * 5, so an empty column weighs 25 and a full
-        // one 0. This hard-codes 5 rows rather than using wy.
+        // Column weights are (wy - tiles in column) * 5, so an empty column weighs 25 and a full
+        // one 0.
         int[] xs = new int[wx];
-        x = 0;
         for (; x < maplist.Count; x++)
         {
-            xs[x] = (5 - maplist[x].Count) * 5;
+            xs[x] = (wy - maplist[x].Count) * 5;
         }
         x = GlobleHelper.GetWeightRandValueID(xs);
 

@@ -99,8 +99,7 @@ public class EquipmentEachBoxUIObj : MonoBehaviourPoolBasic
 
     private void OnClick()
     {
-        // Zero means no effect, so clicking such a cell does nothing.
-        if (info.effectType > 0)
+        if (info.effectType > EquipmentEffectType.None)
         {
             string spriteName = "";
             switch (info.effectType)
