@@ -29,7 +29,7 @@ public class AssetBundleLoadManager : SingletonMonoBehaviour<AssetBundleLoadMana
     private string m_assetConfigName;//默认包里的配置表
 
     private AssetBundleManifest assetBundleManifest;
-    private int index = 0;
+    private int loadEndCount = 0;
 
     public bool isBundle { 
         get
@@ -56,11 +56,11 @@ public class AssetBundleLoadManager : SingletonMonoBehaviour<AssetBundleLoadMana
     // Use this for initialization
     public void InitAssetsManager(Action loadEndCallBack)
     {
-        // The config and manifest load in parallel and each calls CallBackLoadEnd. The index is
+        // The config and manifest load in parallel and each calls CallBackLoadEnd. The count is
         // reset so the callback fires after both.
         this.loadEndCallBack = loadEndCallBack;
         SetFileRoot();
-        index = 0;
+        loadEndCount = 0;
         LoadAssetConfig(null);
         LoadManifest();
         // UpdateBundle is registered again on every call.
@@ -75,8 +75,8 @@ public class AssetBundleLoadManager : SingletonMonoBehaviour<AssetBundleLoadMana
     /// </summary>
     public void CallBackLoadEnd()
     {
-        index++;
-        if (index >= 2)
+        loadEndCount++;
+        if (loadEndCount >= 2)
         {
             loadEndCallBack();
         }
@@ -103,11 +103,11 @@ public class AssetBundleLoadManager : SingletonMonoBehaviour<AssetBundleLoadMana
     {
         // Cleared first so a repeat call starts from an empty table.
         assetToBundleDict.Clear();
-        var bundleURL = m_rootpersistentBundleURL + "assetconfig.text";
+        var persistentConfigPath = m_rootpersistentBundleURL + "assetconfig.text";
         // A config copy in persistent storage takes precedence and is read synchronously.
-        if (File.Exists(bundleURL))
+        if (File.Exists(persistentConfigPath))
         {
-            LoadPackedInfo(File.ReadAllText(bundleURL), callBack);       
+            LoadPackedInfo(File.ReadAllText(persistentConfigPath), callBack);       
             Debug.Log("本地加载assetconfig");
         }
         else
@@ -275,17 +275,17 @@ public class AssetBundleLoadManager : SingletonMonoBehaviour<AssetBundleLoadMana
         return sceneTask;
     }
 
-    public void RemoveSceneTask(SceneLoad assetLoad)
+    public void RemoveSceneTask(SceneLoad sceneLoad)
     {
-        m_currLoadScene.Remove(assetLoad);
+        m_currLoadScene.Remove(sceneLoad);
     }
     public void RemoveAssetTask(LoadResourceTask assetLoad)
     {
         m_currLoadAsset.Remove(assetLoad);
     }
-    public void RemoveBundleTask(BundleLoad budnleLoad)
+    public void RemoveBundleTask(BundleLoad bundleLoad)
     { 
-        m_currLoadBundle.Remove(budnleLoad.bundleName);
+        m_currLoadBundle.Remove(bundleLoad.bundleName);
     }
 
     public void ClearUnusedBundles()

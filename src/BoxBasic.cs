@@ -255,37 +255,37 @@ public class BoxBasic : MonoBehaviourPoolBasic
         {
             isuesing = false;
         }
-        TweenScale script = GetComponent<TweenScale>();
-        TweenAlpha tweena = GetComponent<TweenAlpha>();
+        TweenScale tweenScale = GetComponent<TweenScale>();
+        TweenAlpha tweenAlpha = GetComponent<TweenAlpha>();
         if (isdis)
         {
-            script.from = Vector3.one;
-            script.to = Vector3.one / 2;
-            tweena.from = 1;
-            tweena.to = 0;
-            tweena.SetOnFinished(OnTweenScaleEnd);
+            tweenScale.from = Vector3.one;
+            tweenScale.to = Vector3.one / 2;
+            tweenAlpha.from = 1;
+            tweenAlpha.to = 0;
+            tweenAlpha.SetOnFinished(OnTweenScaleEnd);
         }
         else
         {
-            script.from = Vector3.one / 2;
-            script.to = Vector3.one;
-            tweena.from = 0;
-            tweena.to = 1;
+            tweenScale.from = Vector3.one / 2;
+            tweenScale.to = Vector3.one;
+            tweenAlpha.from = 0;
+            tweenAlpha.to = 1;
             // Replace the finish callback with a no-op so an appear tween on a reused tile does
             // not trigger the recycle left over from its last vanish.
-            tweena.SetOnFinished(()=>{ });
+            tweenAlpha.SetOnFinished(()=>{ });
         }
-        script.enabled = true;
+        tweenScale.enabled = true;
         // Set the delay before ResetToBeginning so the restarted tween waits the new delay.
-        script.delay = delayTime;
-        script.ResetToBeginning();
-        script.PlayForward();
+        tweenScale.delay = delayTime;
+        tweenScale.ResetToBeginning();
+        tweenScale.PlayForward();
 
 
-        tweena.enabled = true;
-        tweena.delay = delayTime;
-        tweena.ResetToBeginning();
-        tweena.PlayForward();
+        tweenAlpha.enabled = true;
+        tweenAlpha.delay = delayTime;
+        tweenAlpha.ResetToBeginning();
+        tweenAlpha.PlayForward();
     }
 
     /// <summary>
@@ -294,12 +294,12 @@ public class BoxBasic : MonoBehaviourPoolBasic
     /// </summary>
     public void OnTweenScaleEnd()
     {
-        TweenScale script = GetComponent<TweenScale>();
-        script.ResetToBeginning();
-        script.enabled = false;
-        TweenAlpha tweena = GetComponent<TweenAlpha>();
-        tweena.ResetToBeginning();
-        tweena.enabled = false;
+        TweenScale tweenScale = GetComponent<TweenScale>();
+        tweenScale.ResetToBeginning();
+        tweenScale.enabled = false;
+        TweenAlpha tweenAlpha = GetComponent<TweenAlpha>();
+        tweenAlpha.ResetToBeginning();
+        tweenAlpha.enabled = false;
         ObjectPoolManager.Instance.Recycle(this);
     }
 

@@ -343,15 +343,14 @@ public class BoxMapManager : SingletonMonoBehaviour<BoxMapManager>
 
         BoxEntity bufB = new BoxEntity(type, boxobj);
 
-        List<BoxEntity> showboxs = new List<BoxEntity>();
-        List<BoxEntity> dboxs = new List<BoxEntity>();
+        List<BoxEntity> splitboxs = new List<BoxEntity>();
+        List<BoxEntity> lostboxs = new List<BoxEntity>();
 
-        List<BoxEntity> boxlist  =  player.equipmentControler.CreatBox(bufB, x, showboxs, dboxs);
+        List<BoxEntity> showboxs  =  player.equipmentControler.CreatBox(bufB, x, splitboxs, lostboxs);
 
-        // The argument order differs from the parameter names of PlayerAnimation_CreatBox; all
-        // three lists are merged there, and only membership in showboxs picks which entities get a
-        // tile.
-        PlayerAnimation_CreatBox(boxlist, showboxs, dboxs);
+        // All three lists are merged there, and only membership in showboxs picks which entities
+        // get a tile.
+        PlayerAnimation_CreatBox(showboxs, splitboxs, lostboxs);
     }
 
     /// <summary>
@@ -714,12 +713,12 @@ public class BoxMapManager : SingletonMonoBehaviour<BoxMapManager>
         public float movetime;
     }
     public CreatBoxAnimationStruct cbaS;
-    public void PlayerAnimation_CreatBox(List<BoxEntity> showboxs, List<BoxEntity> dboxs,List<BoxEntity> useList)
+    public void PlayerAnimation_CreatBox(List<BoxEntity> showboxs, List<BoxEntity> splitboxs,List<BoxEntity> lostboxs)
     {
         List<TrailRendererObj> trailObjs = new List<TrailRendererObj>();
         List<BoxEntity> bs = new List<BoxEntity>(showboxs);
-        bs.AddRange(dboxs);
-        bs.AddRange(useList);
+        bs.AddRange(splitboxs);
+        bs.AddRange(lostboxs);
         float mvt = cbaS.movetime;
         foreach (var item in bs)
         {

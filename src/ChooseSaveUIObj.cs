@@ -19,15 +19,15 @@ public class ChooseSaveUIObj : MonoBehaviour
         // button.
         ulong time = PlayerBasicData.instance.GetGameTime(index);
 
-        int maxlevel = 0;
-        int clevel = PlayerBasicData.instance.GetPlayerLevel(index,out maxlevel);
+        int expPercent;
+        int clevel = PlayerBasicData.instance.GetPlayerLevel(index,out expPercent);
 
         if (time > 0)
         {
             timelabel.text = GlobleHelper.ToTimeString(time,true);
             // Up to 11 the level is shown as stars; above that with the ascended label. The
             // percentage comes from the out value of GetPlayerLevel.
-            levellabel.text = clevel<=11? string.Format("{0}星({1}%)", clevel, maxlevel) : string.Format("已成神 {0}阶({1}%)", clevel, maxlevel);
+            levellabel.text = clevel<=11? string.Format("{0}星({1}%)", clevel, expPercent) : string.Format("已成神 {0}阶({1}%)", clevel, expPercent);
             destoryBtn.SetActive(true);
         }
         else

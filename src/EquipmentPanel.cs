@@ -22,7 +22,7 @@ public class EquipmentPanel : MonoBehaviour
     bool isOpen;
     public TweenPosition tp;
     Equipment newEquip;
-    EquipmentUIObj equipobj;
+    EquipmentUIObj newEquipObj;
     System.Action callback;
     EquipmentControler equipCtrl => PlayerEntity.instanse.equipmentControler;
     private void Awake()
@@ -43,10 +43,10 @@ public class EquipmentPanel : MonoBehaviour
         }
     }
 
-    public Vector3 GetLocpoint(Vector2Int vector2Int)
+    public Vector3 GetLocpoint(Vector2Int point)
     {
-        return new Vector3(equipGrid.cellWidth * vector2Int.x,
-            equipGrid.cellHeight * vector2Int.y);
+        return new Vector3(equipGrid.cellWidth * point.x,
+            equipGrid.cellHeight * point.y);
     }
 
     public void InitPanel()
@@ -56,15 +56,15 @@ public class EquipmentPanel : MonoBehaviour
         ObjectPoolManager.Instance.DormantPool(equipObj.name);
         for (int i = 0; i < equipCtrl.equipments.Count; i++)
         {
-            var br = (EquipmentUIObj)ObjectPoolManager.Instance.Acquire(equipObj, equipGrid.transform);
-            br.InitObj(equipCtrl.equipments[i]);
-            SetObjToPoint(br, false);
+            var piece = (EquipmentUIObj)ObjectPoolManager.Instance.Acquire(equipObj, equipGrid.transform);
+            piece.InitObj(equipCtrl.equipments[i]);
+            SetObjToPoint(piece, false);
         }
         for (int i = 0; i < equipCtrl.bagEquipments.Count; i++)
         {
-            var br = (EquipmentUIObj)ObjectPoolManager.Instance.Acquire(equipObj, bagGrid.transform);
-            br.InitObj(equipCtrl.bagEquipments[i]);
-            SetObjToPoint(br, true);
+            var piece = (EquipmentUIObj)ObjectPoolManager.Instance.Acquire(equipObj, bagGrid.transform);
+            piece.InitObj(equipCtrl.bagEquipments[i]);
+            SetObjToPoint(piece, true);
         }
         equipPoint.gameObject.SetActive(false);
     }
@@ -89,7 +89,7 @@ public class EquipmentPanel : MonoBehaviour
         equipmentsPanel.depth = 7;
         BagStageChange(true);
 
-        equipobj = obj;
+        newEquipObj = obj;
     }
 
     public void JugNewEquipmentDistory(Equipment eq)
@@ -108,7 +108,7 @@ public class EquipmentPanel : MonoBehaviour
         // is skipped; the callback runs only after it was placed or discarded.
         if (newEquip != null)
         {
-            ObjectPoolManager.Instance.Recycle(equipobj);
+            ObjectPoolManager.Instance.Recycle(newEquipObj);
             newEquip = null;
         }
         else
@@ -164,7 +164,7 @@ public class EquipmentPanel : MonoBehaviour
     {
         if (newEquip != null)//目前只有新装备需要销毁捏
         {
-            ObjectPoolManager.Instance.Recycle(equipobj);
+            ObjectPoolManager.Instance.Recycle(newEquipObj);
             newEquip = null;
         }
         CloseNewEquipmentPanel();

@@ -263,11 +263,11 @@ public class PlayerBasicData
     /// </summary>
     /// <param name="key"></param>
     /// <returns></returns>
-    int GetInt(string key, int initcount)
+    int GetInt(string key, int defaultValue)
     {
         if (!_intData.ContainsKey(key))
         {
-            return initcount;
+            return defaultValue;
         }
         else
         {
@@ -296,11 +296,11 @@ public class PlayerBasicData
     /// </summary>
     /// <param name="key"></param>
     /// <returns></returns>
-    long Getlong(string key, long initcount)
+    long Getlong(string key, long defaultValue)
     {
         if (!_longData.ContainsKey(key))
         {
-            return initcount;
+            return defaultValue;
         }
         else
         {
@@ -325,11 +325,11 @@ public class PlayerBasicData
         Savelong();
     }
 
-    ulong Getulong(string key, ulong initcount)
+    ulong Getulong(string key, ulong defaultValue)
     {
         if (!_ulongData.ContainsKey(key))
         {
-            return initcount;
+            return defaultValue;
         }
         else
         {
@@ -354,11 +354,11 @@ public class PlayerBasicData
     /// <summary>
     /// 获取浮点值
     /// </summary>
-    public float GetFloat(string key, float intValue)
+    public float GetFloat(string key, float defaultValue)
     {
         if (!_floatData.ContainsKey(key))
         {
-            return intValue;
+            return defaultValue;
         }
         else
         {
@@ -380,11 +380,11 @@ public class PlayerBasicData
         }
         SaveFloat();
     }
-    bool GetBool(string key, bool value)
+    bool GetBool(string key, bool defaultValue)
     {
         if (!_boolData.ContainsKey(key))
         {
-            return value;
+            return defaultValue;
         }
         else
         {
@@ -417,16 +417,16 @@ public class PlayerBasicData
         Setulong((100 + index * 1000).ToString(), 0);
     }
     /// <summary>
-    /// This reads another slot's player entity straight from prefs. f is exp as a truncated
-    /// percentage of maxExp: exp 45 with maxExp 120 gives 37. If no entity is found, it returns
-    /// level 0 with f 0.
+    /// This reads another slot's player entity straight from prefs. expPercent is exp as a
+    /// truncated percentage of maxExp: exp 45 with maxExp 120 gives 37. If no entity is found, it
+    /// returns level 0 with expPercent 0.
     /// </summary>
-    public int GetPlayerLevel(int index,out int f)
+    public int GetPlayerLevel(int index,out int expPercent)
     {
-        f = 0;
+        expPercent = 0;
         var playerEntity = PlayerPrefsHelper.GetSafetyDataKey<PlayerEntity>((200 + index * 1000).ToString());
         if (playerEntity == null) return 0;
-        f = (int)((double)playerEntity.exp / (double)playerEntity.maxExp * 100) ;
+        expPercent = (int)((double)playerEntity.exp / (double)playerEntity.maxExp * 100) ;
         return playerEntity.level;
     }
     #endregion

@@ -13,12 +13,12 @@ public class RankPanel : Utility.SingletonMonoBehaviour<RankPanel>
         List<SavePlayerData> saveList = GameDateManager.Instance.basicData.saveDataList;
         for (int i = 0; i < saveList.Count; i++)
         {
-            var _g = Utility.ObjectPoolManager.Instance.Acquire(rankobj, grid.transform);
-            RankUIObj _r= _g.myTran.GetComponent<RankUIObj>();
+            var pooled = Utility.ObjectPoolManager.Instance.Acquire(rankobj, grid.transform);
+            RankUIObj rankUIObj= pooled.myTran.GetComponent<RankUIObj>();
             // Later records rank higher: of 3, index 0 gets rank 3.
-            _r.InitObj(saveList.Count - i,saveList[i].gametime);
+            rankUIObj.InitObj(saveList.Count - i,saveList[i].gametime);
             // Four-digit names keep text order equal to rank order below 9000 records.
-            _r.gameObject.name = (1000 + saveList.Count - i).ToString();
+            rankUIObj.gameObject.name = (1000 + saveList.Count - i).ToString();
         }
         grid.Reposition();
     }
