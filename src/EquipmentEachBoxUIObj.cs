@@ -28,56 +28,56 @@ public class EquipmentEachBoxUIObj : MonoBehaviourPoolBasic
         }
         // End cells use endArrows and other cells use normalArrows; the unused set is hidden
         // below.
-        var endes = info.isEnd ? endArrows : normalArrows;
-        var noends = info.isEnd ? normalArrows : endArrows;
-        for (int i = 0; i < endes.Count; i++)
+        var usedArrows = info.isEnd ? endArrows : normalArrows;
+        var unusedArrows = info.isEnd ? normalArrows : endArrows;
+        for (int i = 0; i < usedArrows.Count; i++)
         {
             if (i < info.fingerVec2s.Count)
             {
-                endes[i].SetActive(true);
+                usedArrows[i].SetActive(true);
                 //设置旋转,我用面板们的偏移来推算的
                 //如果发现有问题一定是两个地方的数据没对象上
                 if (info.fingerVec2s[i] == Vector2Int.up)
                 {
-                    endes[i].transform.rotation = Quaternion.Euler(new Vector3(0, 0, 0));
+                    usedArrows[i].transform.rotation = Quaternion.Euler(new Vector3(0, 0, 0));
                 }
                 else if (info.fingerVec2s[i] == new Vector2Int(-1, 1))
                 {
-                    endes[i].transform.rotation = Quaternion.Euler(new Vector3(0, 0, 45));
+                    usedArrows[i].transform.rotation = Quaternion.Euler(new Vector3(0, 0, 45));
                 }
                 else if (info.fingerVec2s[i] == Vector2Int.left)
                 {
-                    endes[i].transform.rotation = Quaternion.Euler(new Vector3(0, 0, 90));
+                    usedArrows[i].transform.rotation = Quaternion.Euler(new Vector3(0, 0, 90));
                 }
                 else if (info.fingerVec2s[i] == new Vector2Int(-1, -1))
                 {
-                    endes[i].transform.rotation = Quaternion.Euler(new Vector3(0, 0, 135));
+                    usedArrows[i].transform.rotation = Quaternion.Euler(new Vector3(0, 0, 135));
                 }
                 else if (info.fingerVec2s[i] == Vector2Int.down)
                 {
-                    endes[i].transform.rotation = Quaternion.Euler(new Vector3(0, 0, 180));
+                    usedArrows[i].transform.rotation = Quaternion.Euler(new Vector3(0, 0, 180));
                 }
                 else if (info.fingerVec2s[i] == new Vector2Int(1, -1))
                 {
-                    endes[i].transform.rotation = Quaternion.Euler(new Vector3(0, 0, 225));
+                    usedArrows[i].transform.rotation = Quaternion.Euler(new Vector3(0, 0, 225));
                 }
                 else if (info.fingerVec2s[i] == Vector2Int.right)
                 {
-                    endes[i].transform.rotation = Quaternion.Euler(new Vector3(0, 0, 270));
+                    usedArrows[i].transform.rotation = Quaternion.Euler(new Vector3(0, 0, 270));
                 }
                 else if (info.fingerVec2s[i] == Vector2Int.one)
                 {
-                    endes[i].transform.rotation = Quaternion.Euler(new Vector3(0, 0, 315));
+                    usedArrows[i].transform.rotation = Quaternion.Euler(new Vector3(0, 0, 315));
                 }
             }
             else
             {
-                endes[i].SetActive(false);
+                usedArrows[i].SetActive(false);
             }
         }
-        for (int i = 0; i < noends.Count; i++)
+        for (int i = 0; i < unusedArrows.Count; i++)
         {
-            noends[i].SetActive(false);
+            unusedArrows[i].SetActive(false);
         }
 
         sprite.gameObject.SetActive(true);

@@ -52,10 +52,10 @@ public class EquipmentEachDragControler : UIDragDropItem
         Vector3 localPos = mTrans.localPosition;
         localPos.z = 0f;
         mTrans.localPosition = localPos;
-        TweenPosition component = GetComponent<TweenPosition>();
-        if (component != null) component.enabled = false;
-        SpringPosition component2 = GetComponent<SpringPosition>();
-        if (component2 != null) component2.enabled = false;
+        TweenPosition tweenPosition = GetComponent<TweenPosition>();
+        if (tweenPosition != null) tweenPosition.enabled = false;
+        SpringPosition springPosition = GetComponent<SpringPosition>();
+        if (springPosition != null) springPosition.enabled = false;
         NGUITools.MarkParentAsChanged(mTrans.gameObject);
         if (mTable != null) mTable.repositionNow = true;
         AudioManager.Instance.PlayAudion("dragEquipment");
@@ -79,10 +79,10 @@ public class EquipmentEachDragControler : UIDragDropItem
                     cs.mCollider.enabled = true;
                 }
             }
-            UIDragDropContainer uIDragDropContainer = (surface != null) ? NGUITools.FindInParents<UIDragDropContainer>(surface) : null;
-            if (uIDragDropContainer != null)
+            UIDragDropContainer container = (surface != null) ? NGUITools.FindInParents<UIDragDropContainer>(surface) : null;
+            if (container != null)
             {
-                mTrans.parent = ((uIDragDropContainer.reparentTarget != null) ? uIDragDropContainer.reparentTarget : uIDragDropContainer.transform);
+                mTrans.parent = ((container.reparentTarget != null) ? container.reparentTarget : container.transform);
                 Vector3 localPos = mTrans.localPosition;
                 localPos.z = 0f;
                 mTrans.localPosition = localPos;
@@ -116,7 +116,7 @@ public class EquipmentEachDragControler : UIDragDropItem
         var bagBox = (surface != null) ? surface.GetComponent<EmptyBoxUIObj>() : null;
         var eachbox = (surface != null) ? surface.GetComponent<EquipmentEachBoxUIObj>() : null;
         var point = Vector2Int.zero;
-        int t = 0;
+        int checkResult = 0;
         if (bagBox != null)
         {
             point = bagBox.point;
@@ -127,12 +127,12 @@ public class EquipmentEachDragControler : UIDragDropItem
             point = eachbox.transform.parent.GetComponent<EquipmentUIObj>().info.point + eachbox.info.pointVec2;
             // A negative result from CheckEachBox rejects the drop; 1 means the cell is in the
             // bag.
-            t = PlayerEntity.instanse.equipmentControler.CheckEachBox(eachbox.info);
-            isbag = t == 1;
+            checkResult = PlayerEntity.instanse.equipmentControler.CheckEachBox(eachbox.info);
+            isbag = checkResult == 1;
         }
         if (bagBox != null || eachbox != null)
         {
-            if (t >= 0)
+            if (checkResult >= 0)
             {
                 //再校正点
                 point -= info.pointVec2;

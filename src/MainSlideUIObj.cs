@@ -10,7 +10,7 @@ public class MainSlideUIObj : MonoBehaviour
     ulong oldexp;
     ulong oldmaxExp;
 
-    private bool setf;
+    private bool showMax;
 
     public float levelSliderMoveTime = 1f;
     public AnimationCurve levelSliderCurve;
@@ -22,12 +22,12 @@ public class MainSlideUIObj : MonoBehaviour
     public Texture tex2;
 
     /// <summary>
-    /// Sets the bar and label at once, without animation. setf chooses between "exp/max" and exp
+    /// Sets the bar and label at once, without animation. showMax chooses between "exp/max" and exp
     /// alone, and Refresh keeps that choice.
     /// </summary>
-    public void InitObj(ulong exp,ulong maxExp,bool setf=true)
+    public void InitObj(ulong exp,ulong maxExp,bool showMax=true)
     {
-        if (setf)
+        if (showMax)
             expLabel.text = exp.ToString() + "/" + maxExp.ToString();
         else
             expLabel.text = exp.ToString();
@@ -35,7 +35,7 @@ public class MainSlideUIObj : MonoBehaviour
         expSlider.value = (float)exp / maxExp;
         oldexp = exp;
         oldmaxExp = maxExp;
-        this.setf = setf;
+        this.showMax = showMax;
         StopAllCoroutines();
         RefershTex();
     }
@@ -47,7 +47,7 @@ public class MainSlideUIObj : MonoBehaviour
             RefershTex();
             oldexp = exp;
             oldmaxExp = maxExp;
-            if (setf)
+            if (showMax)
                 expLabel.text = exp.ToString() + "/" + maxExp.ToString();
             else
                 expLabel.text = exp.ToString();

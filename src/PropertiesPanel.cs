@@ -11,7 +11,7 @@ public class PropertiesPanel : MonoBehaviour
     /// Box types follow grid order, 1 to 5. Together with the five-slot oldValue, this limits the
     /// grid to five children.
     /// </summary>
-    List<int> arr = new List<int>() { 1, 2, 3, 4, 5 };
+    List<int> boxTypeIds = new List<int>() { 1, 2, 3, 4, 5 };
 
     public MainSlideUIObj levelSlider;
 
@@ -32,7 +32,7 @@ public class PropertiesPanel : MonoBehaviour
             for (int i = 0; i < grid.transform.childCount; i++)
             {
                 boxes.Add(grid.transform.GetChild(i).GetComponent<BoxUIObj>());
-                boxes[i].SetType(arr[i]);
+                boxes[i].SetType(boxTypeIds[i]);
             }
         }
         levelSlider.InitObj(player.exp, player.maxExp, true);
@@ -40,17 +40,17 @@ public class PropertiesPanel : MonoBehaviour
         RefreshPanel(false);
     }
 
-    public void RefreshPanel(bool immediate = false)
+    public void RefreshPanel(bool animate = false)
     {
-        RefreshTalent(immediate);
+        RefreshTalent(animate);
         RefreshLevel();
     }
 
-    public void RefreshTalent(bool imm = false)
+    public void RefreshTalent(bool animate = false)
     {
-        // When imm is false the values are written at once; when true they animate through
+        // When animate is false the values are written at once; when true they animate through
         // TalentsMove.
-        if (!imm)
+        if (!animate)
         {
             for (int i = 0; i < boxes.Count; i++)
             {

@@ -63,7 +63,7 @@ public class RandomMoveControler : MonoBehaviour {
     }
 
 
-	void Play(Transform panel,Vector3 vector , Vector3 endPoint ,System.Action action , string spritestr)
+	void Play(Transform panel,Vector3 startPoint , Vector3 endPoint ,System.Action action , string spritestr)
 	{
 		 GameObject star =  GetNewObj(panel);
 		 // An empty spritestr keeps whatever sprite the pooled or template object already shows.
@@ -74,7 +74,7 @@ public class RandomMoveControler : MonoBehaviour {
 		 }
 
 		 star.transform.parent = panel;
-		 star.transform.position = vector;
+		 star.transform.position = startPoint;
 		 if (ishaveBoom)
 		 {
 			 // These coroutines are started on the StaticUpdater instance rather than on this

@@ -21,7 +21,7 @@ public class RenderClipper : MonoBehaviour
         if (uiroot == null)
             uiroot = transform.GetComponentInParent<UIRoot>();
     }
-    [ContextMenu("asdasd")]
+    [ContextMenu("Refresh")]
     public void Refresh()
     {
         if (uiroot == null)

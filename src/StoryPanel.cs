@@ -98,14 +98,13 @@ public class StoryPanel : SingletonMonoBehaviour<StoryPanel>
         //依据地图获取池子
         int area = PlayerDateConfig.currData.placeEntity.placeID;
 
-        List<int> thedaylist = new List<int>();
-        // This local list shadows the label list field.
-        List<StoryConfig> list = ConfigDataManager.Instance.GetConfigDataDictionary<StoryConfig>();
-        for (int i = 0; i < list.Count; i++)
+        List<int> storyIds = new List<int>();
+        List<StoryConfig> stories = ConfigDataManager.Instance.GetConfigDataDictionary<StoryConfig>();
+        for (int i = 0; i < stories.Count; i++)
         {
-            if (list[i].type == type && area == list[i].placeId && PlayerEntity.instanse.level >= list[i].unlockLevel)
+            if (stories[i].type == type && area == stories[i].placeId && PlayerEntity.instanse.level >= stories[i].unlockLevel)
             {
-                thedaylist.Add(list[i].ID);
+                storyIds.Add(stories[i].ID);
             }
         }
 
@@ -116,7 +115,7 @@ public class StoryPanel : SingletonMonoBehaviour<StoryPanel>
         {
             // Random.Range excludes its upper bound. With an empty pool the indexing throws, the
             // error is logged, and no label is added.
-            message = ConfigDataManager.Instance.GetConfigData<StoryConfig>(thedaylist[Random.Range(0, thedaylist.Count)]).des;
+            message = ConfigDataManager.Instance.GetConfigData<StoryConfig>(storyIds[Random.Range(0, storyIds.Count)]).des;
             if (adstr != null)
             {
                 // adstr fills the {0} placeholder in the story text.

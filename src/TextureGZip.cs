@@ -14,7 +14,7 @@ public class TextureGZip : SingletonMonoBehaviour<TextureGZip>
         public Color[] colorBuffer;
         public int w;
         public int h;
-        public System.Action<TextureGZipCallBack> caLLBack;
+        public System.Action<TextureGZipCallBack> callBack;
 
 
     }
@@ -28,7 +28,7 @@ public class TextureGZip : SingletonMonoBehaviour<TextureGZip>
         public  int t2d1H;
         public  int t2d2W;
         public  int t2d2H;
-        public System.Action<TextureGZipCallBack> caLLBack;
+        public System.Action<TextureGZipCallBack> callBack;
     }
 
     /// <summary>
@@ -38,7 +38,7 @@ public class TextureGZip : SingletonMonoBehaviour<TextureGZip>
     public List<TextureGZipBuffer> gzipBuffer = new List<TextureGZipBuffer>();
     public List<TextureGZipCallBack> unityGzipCallBack = new List<TextureGZipCallBack>();
 
-    public Thread thre;
+    public Thread thread;
     bool isUpdate = false;
 
     public void Close() {
@@ -51,7 +51,7 @@ public class TextureGZip : SingletonMonoBehaviour<TextureGZip>
         {
             unityGzipCallBack.Clear();
         }
-        thre = null;
+        thread = null;
 
     }
 
@@ -59,10 +59,10 @@ public class TextureGZip : SingletonMonoBehaviour<TextureGZip>
     /// The thread starts on the first AddGZIPTexture2D call and exits after its current pass once
     /// Close clears isUpdate or a newer thread has replaced it.
     /// </summary>
-    void InitTh() {
+    void StartThread() {
         isUpdate = true;
-        thre = new Thread(ThreadUpdate);
-        thre.Start();
+        thread = new Thread(ThreadUpdate);
+        thread.Start();
 
     }
 
@@ -85,7 +85,7 @@ public class TextureGZip : SingletonMonoBehaviour<TextureGZip>
             for (int i = 0; i < unityGzipCallBack.Count; i++)
             {
                 Debug.Log("UnityUpdate  ");
-                unityGzipCallBack[i].caLLBack(unityGzipCallBack[i]);
+                unityGzipCallBack[i].callBack(unityGzipCallBack[i]);
                 
             }
 
@@ -101,19 +101,19 @@ public class TextureGZip : SingletonMonoBehaviour<TextureGZip>
         {
 
             Debug.Log("AddGZIPTexture2D");
-            InitTh();
+            StartThread();
         }
 
-        TextureGZipBuffer gZip = new TextureGZipBuffer();
-        gZip.colorBuffer = colorBuff;
-        gZip.w = w;
-        gZip.h = h;
-        gZip.caLLBack = callBack;
+        TextureGZipBuffer buffer = new TextureGZipBuffer();
+        buffer.colorBuffer = colorBuff;
+        buffer.w = w;
+        buffer.h = h;
+        buffer.callBack = callBack;
 
 
         lock (gzipBuffer)
         {
-            gzipBuffer.Add(gZip);
+            gzipBuffer.Add(buffer);
         }
 
 
@@ -123,7 +123,7 @@ public class TextureGZip : SingletonMonoBehaviour<TextureGZip>
 
     void  ThreadUpdate()
     {
-        while (isUpdate && thre == Thread.CurrentThread)
+        while (isUpdate && thread == Thread.CurrentThread)
         {
             try
             {
@@ -142,24 +142,24 @@ public class TextureGZip : SingletonMonoBehaviour<TextureGZip>
                 {
                     Debug.Log("kaishi shengcheng");
 
-                    TextureGZipCallBack gZip = new TextureGZipCallBack();
+                    TextureGZipCallBack result = new TextureGZipCallBack();
 
-                    TextureGZipBuffer g = buffers[i];
+                    TextureGZipBuffer buffer = buffers[i];
 
-                    // Sizes truncate, e.g. 1024x768 gives 512x384 and 204x153.
-                    gZip.t2d1W = (int)(g.w * 0.5f);
-                    gZip.t2d1H = (int)(g.h * 0.5F);
-                    gZip.t2d1Color = TailorTexture2D(g.colorBuffer, g.w, g.h, gZip.t2d1W, gZip.t2d1H);
+                    // Sizes truncate, e.buffer. 1024x768 gives 512x384 and 204x153.
+                    result.t2d1W = (int)(buffer.w * 0.5f);
+                    result.t2d1H = (int)(buffer.h * 0.5F);
+                    result.t2d1Color = TailorTexture2D(buffer.colorBuffer, buffer.w, buffer.h, result.t2d1W, result.t2d1H);
                     
-                    gZip.t2d2W = (int)(g.w * 0.2f);
-                    gZip.t2d2H = (int)(g.h * 0.2f);
-                    gZip.t2d2Color = TailorTexture2D(g.colorBuffer, g.w, g.h, gZip.t2d2W, gZip.t2d2H);
+                    result.t2d2W = (int)(buffer.w * 0.2f);
+                    result.t2d2H = (int)(buffer.h * 0.2f);
+                    result.t2d2Color = TailorTexture2D(buffer.colorBuffer, buffer.w, buffer.h, result.t2d2W, result.t2d2H);
 
-                    gZip.caLLBack = g.caLLBack;
+                    result.callBack = buffer.callBack;
                     lock (unityGzipCallBack)
                     {
                     Debug.Log("jieshu shengcheng");
-                        unityGzipCallBack.Add(gZip);
+                        unityGzipCallBack.Add(result);
                     }
 
 
@@ -214,7 +214,7 @@ public class TextureGZip : SingletonMonoBehaviour<TextureGZip>
                 {
                     int t2dindex = y * yw + x;
 
-                    Color resSize = t2dcolor[t2dindex];
+                    Color srcColor = t2dcolor[t2dindex];
 
                     // Scaling down truncates, e.g. at ratio 0.5 source x 0 and 1 both map to
                     // target 0.
@@ -232,11 +232,11 @@ public class TextureGZip : SingletonMonoBehaviour<TextureGZip>
                     // averaged pairwise, so a, b, c become ((a+b)/2+c)/2.
                     if (lastColor.a == 0)
                     {
-                        lastColor = resSize;
+                        lastColor = srcColor;
                     }
                     else
                     {
-                        lastColor = (lastColor + resSize) / 2;
+                        lastColor = (lastColor + srcColor) / 2;
 
                     }
 
