@@ -348,8 +348,8 @@ public class BoxMapManager : SingletonMonoBehaviour<BoxMapManager>
 
         List<BoxEntity> showboxs  =  player.equipmentControler.CreatBox(bufB, x, splitboxs, lostboxs);
 
-        // All three lists are merged there, and only membership in showboxs picks which entities
-        // get a tile.
+        // PlayerAnimation_CreatBox merges all three lists, and only membership in showboxs picks
+        // which entities get a tile.
         PlayerAnimation_CreatBox(showboxs, splitboxs, lostboxs);
     }
 

@@ -146,7 +146,7 @@ public class TextureGZip : SingletonMonoBehaviour<TextureGZip>
 
                     TextureGZipBuffer buffer = buffers[i];
 
-                    // Sizes truncate, e.buffer. 1024x768 gives 512x384 and 204x153.
+                    // Sizes truncate, e.g. 1024x768 gives 512x384 and 204x153.
                     result.t2d1W = (int)(buffer.w * 0.5f);
                     result.t2d1H = (int)(buffer.h * 0.5F);
                     result.t2d1Color = TailorTexture2D(buffer.colorBuffer, buffer.w, buffer.h, result.t2d1W, result.t2d1H);
