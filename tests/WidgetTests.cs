@@ -179,6 +179,16 @@ public class WidgetTests : GameTest
         stars.count = 0;
         Assert.Empty(stars.GetComponentsInChildren<UISprite>());
 
+        PlayerBasicData.instance.CleanWorld();
+        MainSlideUIObj slide = Make<MainSlideUIObj>("slide");
+        (slide.expSlider, slide.expLabel, slide.levelSliderCurve) = (Make<UISlider>("bar", slide.transform), Make<UILabel>("exp", slide.transform), AnimationCurve.EaseInOut(0, 0, 1, 1));
+        (slide.fore, slide.backg) = (Make<UITexture>("fore", slide.transform), Make<UITexture>("back", slide.transform));
+        slide.Refresh(5, 10);
+        Wait(0.3f);
+        slide.InitObj(1, 10);
+        Wait(1);
+        Assert.Equal((0.1f, "1/10"), (slide.expSlider.value, slide.expLabel.text));
+
         UIAddCountLabel count = Make<UIAddCountLabel>("count");
         count.label = count.gameObject.AddComponent<UILabel>();
         count.ts = count.gameObject.AddComponent<TweenScale>();

@@ -44,6 +44,7 @@ namespace UnityEngine
 
         internal void Step()
         {
+            if (done) return;
             if (!owner || !owner.gameObject.activeInHierarchy) { done = true; return; }
             try { done = !routine.MoveNext(); }
             catch (System.Exception e) { Debug.LogException(e); done = true; }
