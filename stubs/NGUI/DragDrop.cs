@@ -14,7 +14,6 @@ public class UIDragDropItem : MonoBehaviour
     protected UIGrid mGrid;
     protected UITable mTable;
     protected UIDragScrollView mDragScrollView;
-    protected bool mDragging;
 
     protected virtual void Awake()
     {
@@ -33,16 +32,12 @@ public class UIDragDropItem : MonoBehaviour
 
     protected virtual void OnDragStart()
     {
-        if (mDragging) return;
-        mDragging = true;
         OnDragDropStart();
     }
 
     // The drop lands on what is under the finger.
     protected virtual void OnDragEnd()
     {
-        if (!mDragging) return;
-        mDragging = false;
         OnDragDropRelease(UICamera.hoveredObject);
     }
 
@@ -84,26 +79,8 @@ public static class NGUITools
     }
 
     // The T on go or its nearest parent.
-    public static T FindInParents<T>(GameObject go) where T : Component
-    {
-        return go == null ? null : FindInParents<T>(go.transform);
-    }
+    public static T FindInParents<T>(GameObject go) where T : Component => go == null ? null : go.GetComponentInParent<T>();
+    public static T FindInParents<T>(Transform t) where T : Component => t == null ? null : t.GetComponentInParent<T>();
 
-    public static T FindInParents<T>(Transform t) where T : Component
-    {
-        for (; t != null; t = t.parent)
-        {
-            T comp = t.GetComponent<T>();
-            if (comp != null) return comp;
-        }
-        return null;
-    }
-
-    public static void Destroy(Object obj)
-    {
-        if (obj == null) return;
-        GameObject go = obj as GameObject;
-        if (go != null) go.transform.parent = null;
-        Object.Destroy(obj);
-    }
+    public static void Destroy(Object obj) => Object.Destroy(obj);
 }

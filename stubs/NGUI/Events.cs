@@ -98,32 +98,20 @@ public class UIEventListener : MonoBehaviour
 
 public class UIButton : MonoBehaviour
 {
-    // Off: its collider is off (no taps reach it), or the button itself where it has none.
     public bool isEnabled
     {
-        get
-        {
-            Collider col = GetComponent<Collider>();
-            return enabled && (col == null || col.enabled);
-        }
-        set
-        {
-            Collider col = GetComponent<Collider>();
-            if (col != null) col.enabled = value;
-            else enabled = value;
-        }
+        get => enabled;
+        set => enabled = value;
     }
 }
 
 public class UISlider : MonoBehaviour
 {
-    public static UISlider current;
-
     public Transform thumb;
     public List<EventDelegate> onChange = new List<EventDelegate>();
     float mValue = 1f;
 
-    // A change runs onChange (with current set) when the slider is active.
+    // A change runs onChange when the slider is active.
     public float value
     {
         get { return mValue; }
@@ -132,16 +120,8 @@ public class UISlider : MonoBehaviour
             float v = Mathf.Clamp01(value);
             if (mValue == v) return;
             mValue = v;
-            if (current != null || !enabled || !gameObject.activeInHierarchy) return;
-            current = this;
-            try
-            {
-                EventDelegate.Execute(onChange);
-            }
-            finally
-            {
-                current = null;
-            }
+            if (!enabled || !gameObject.activeInHierarchy) return;
+            EventDelegate.Execute(onChange);
         }
     }
 }

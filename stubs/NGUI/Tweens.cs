@@ -43,7 +43,7 @@ public abstract class UITweener : MonoBehaviour
         onFinished = new List<EventDelegate>();
         EventDelegate.Execute(list);
         foreach (EventDelegate d in list)
-            if (d != null && !d.oneShot && !onFinished.Contains(d)) onFinished.Add(d);
+            if (d != null && !onFinished.Contains(d)) onFinished.Add(d);
     }
 
     void Sample(float factor, bool isFinished)

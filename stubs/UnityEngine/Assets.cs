@@ -80,8 +80,7 @@ namespace UnityEngine
         public T LoadAsset<T>(string name) where T : Object => LoadAsset(name) as T;
         public Object LoadAsset(string name)
         {
-            string file = Directory.GetFiles(dir).FirstOrDefault(f => string.Equals(Path.GetFileName(f), name, StringComparison.OrdinalIgnoreCase))
-                ?? Directory.GetFiles(dir).FirstOrDefault(f => string.Equals(Path.GetFileNameWithoutExtension(f), name, StringComparison.OrdinalIgnoreCase));
+            string file = Directory.GetFiles(dir).FirstOrDefault(f => string.Equals(Path.GetFileName(f), name, StringComparison.OrdinalIgnoreCase));
             if (file == null) return null;
             if (loaded.TryGetValue(file, out Object o) && o) return o;
             return loaded[file] = Read(file);
@@ -109,7 +108,6 @@ namespace UnityEngine
 
         public void Unload(bool unloadAllLoadedObjects)
         {
-            if (unloadAllLoadedObjects) foreach (Object o in loaded.Values) Destroy(o);
             loaded.Clear();
             destroyed = true;
         }

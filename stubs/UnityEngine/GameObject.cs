@@ -46,10 +46,9 @@ namespace UnityEngine
             if (c is MonoBehaviour mb) Engine.behaviours.Add(mb);
         }
 
-        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
-        public Component AddComponent(Type type)
+        public T AddComponent<T>() where T : Component
         {
-            Component c = (Component)Ser.Create(type);
+            T c = (T)Ser.Create(typeof(T));
             Attach(c);
             if (c is MonoBehaviour mb) Engine.Sync(mb);
             return c;
