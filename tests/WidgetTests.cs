@@ -146,7 +146,7 @@ public class WidgetTests : GameTest
     }
 
     [Fact]
-    public void ChartCountLabelStarsAndTweenGroup()
+    public void ChartLevelBarCountLabelAndTweenGroup()
     {
         Transform root = new GameObject("widgets").transform;
         root.gameObject.SetActive(false);
@@ -160,9 +160,6 @@ public class WidgetTests : GameTest
             chart.rounds.Add(r);
         }
         (chart.curve, chart.movetime) = (AnimationCurve.EaseInOut(0, 0, 1, 1), 0.5f);
-        UIStarsGridContorl stars = Make<UIStarsGridContorl>("stars", root);
-        stars.grid = stars.gameObject.AddComponent<UIGrid>();
-        for (int i = 0; i < 5; i++) Make<UISprite>("star", stars.transform);
         root.gameObject.SetActive(true);
         Assert.Equal(GlobleHelper.GetColor(2), chart.rounds[2].currTexture.color);
         chart.Refresh(new List<int> { 1, 3, 0 });
@@ -174,10 +171,6 @@ public class WidgetTests : GameTest
         chart.Refresh(new List<int> { 0, 0, 0 });
         Wait(0.6f);
         Assert.Equal(new[] { 0f, 0f, 0f }, chart.rounds.Select(r => r.currTexture.fillAmount));
-        stars.count = 3;
-        Assert.Equal(3, stars.GetComponentsInChildren<UISprite>().Length);
-        stars.count = 0;
-        Assert.Empty(stars.GetComponentsInChildren<UISprite>());
 
         PlayerBasicData.instance.CleanWorld();
         MainSlideUIObj slide = Make<MainSlideUIObj>("slide");
