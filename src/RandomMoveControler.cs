@@ -102,7 +102,7 @@ public class RandomMoveControler : MonoBehaviour {
 		}
 		else
 		{
-			GameObject newgo = UnityEngine.Object.Instantiate(obj.gameObject, panel);
+			GameObject newgo = UnityEngine.Object.Instantiate(obj, panel);
 			
 			usingList.Add(newgo);
 			return newgo;

@@ -19,7 +19,6 @@ namespace UnityEngine
         }
 
         public Transform transform => (Transform)components[0];
-        public GameObject gameObject => this;
         public bool activeSelf => m_Active;
         public bool activeInHierarchy
         {
